@@ -153,4 +153,43 @@ namespace FenviTo
         [DataMember]
         public int epse_pk_id { get; set; }
     }
+    [DataContract]
+    public class QsFrom {
+        [DataMember]
+        public int No_of_Qs { get; set; }
+        [DataMember]
+        public int TotalnoQs { get; set; }
+        [DataMember]
+        public int criteriaID { get; set; }
+        [DataMember]
+        public int priority_id { get; set; }
+        [DataMember]
+        public int qtype_id { get; set; }
+    }
+
+    [DataContract]
+    public class Attn_DeviceLogs {
+        [DataMember]
+        public int DeviceLogId { get; set; }
+        [DataMember]
+        public int DeviceId { get; set; }
+        [DataMember]
+        public int UserId { get; set; }
+        [DataMember]
+        public DateTime DownloadDate { get; set; }
+        [DataMember]
+        public DateTime LogDate { get; set; }
+        [DataMember]
+        public string Remarks { get; set; }
+    }
+
+    [DataContract]
+    public class e_reference_content {
+        [DataMember]
+        public int Reference_id { get; set; }
+        [DataMember]
+        public string Reference_name { get; set; }
+        [DataMember]
+        public string Description { get; set; }
+    }
 }

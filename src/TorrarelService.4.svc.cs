@@ -98,7 +98,7 @@ namespace FenviTo
                                   chapter_id = row.Field<int>("chapter_id"),
                                   chapter_description = row.Field<string>("chapter_description"),
                                   orderno = row.Field<int>("orderno"),
-                                  subList = subList.Where(tt => tt.chapter_id == row.Field<int>("chapter_id")).ToList<criteria_master>()
+                                  criteriamaster = subList.Where(tt => tt.chapter_id == row.Field<int>("chapter_id")).ToList<criteria_master>()
                               };
                 conn.Close();
 

@@ -324,12 +324,12 @@ namespace FenviTo
                 var rObj = (from row in aTable.AsEnumerable()
                             select new UserPrivileges()
                             {
-                                Id = row.Field<int>("Id"),
+                                Id = row.IsNull("Id") ? 0 : row.Field<int>("Id"),
                                 Privilege_Id = row.Field<int>("Privilege_Id"),
                                 Module = row.Field<string>("Module"),
                                 Privilege_Name = row.Field<string>("Privilege_Name"),
                                 Privilege_Title = row.Field<string>("Privilege_Title"),
-                                OrderNo = row.Field<decimal>("OrderNo"),
+                                OrderNo = Convert.ToInt32(row.Field<decimal>("OrderNo")),
                                 IsAdd = row.Field<string>("IsAdd"),
                                 IsModify = row.Field<string>("IsModify"),
                                 IsDelete = row.Field<string>("IsDelete"),

@@ -290,7 +290,7 @@ namespace FenviTo
                                 // Only questions whose section_id matches this section's
                                 // section_Id belong to it. Questions with no matching section are
                                 // never stored.
-                                foreach (e_Questions PaperQuestion in PaperQuestions.Where(k => k.section_id == sectionRecord.section_Id))
+                                foreach (e_Questions PaperQuestion in PaperQuestions.Where(k => k.section_Id == sectionRecord.section_Id))
                                 {
                                     cmd = new SqlCommand("e_exam_paper_section_questions_Insert", connection);
                                     cmd.CommandType = CommandType.StoredProcedure;
@@ -320,7 +320,7 @@ namespace FenviTo
                                 // This is re-filtered after the inserts, so each question carries
                                 // the epse_id assigned above. The list holds the same objects, not
                                 // copies.
-                                List<e_Questions> Questions = PaperQuestions.Where(k => k.section_id == sectionRecord.section_Id).ToList();
+                                List<e_Questions> Questions = PaperQuestions.Where(k => k.section_Id == sectionRecord.section_Id).ToList();
 
                                 // A section with no chosen questions skips the delete and set
                                 // writing entirely.

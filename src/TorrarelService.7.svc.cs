@@ -489,12 +489,12 @@ namespace FenviTo
                     }
                     else
                     {
-                        subject_master TmpReg = sm.Where(q => q.subject_id == ee.exam_for_subjectId).SingleOrDefault();
+                        subject_master TmpReg = sm.Where(q => q.subject_Id == ee.exam_for_subjectId).SingleOrDefault();
                         if (TmpReg != null)
                             ee.subjectname = TmpReg.subject_description;
                         else
                             ee.subjectname = "Not Applicable";
-                        class_master TmpReg1 = cm.Where(q => q.class_id == ee.exam_for_courseId).SingleOrDefault();
+                        class_master TmpReg1 = cm.Where(q => q.class_Id == ee.exam_for_courseId).SingleOrDefault();
                         if (TmpReg1 != null)
                             ee.coursename = TmpReg1.class_description;
                         else

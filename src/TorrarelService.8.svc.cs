@@ -194,10 +194,10 @@ namespace FenviTo
                 //for reference based questions place reference desciption
                 if (eq.Reference_id != 0)
                 {
-                    // SingleOrDefault throws if two reference contents share the same ref_cont_id.
+                    // SingleOrDefault throws if two reference contents share the same Reference_id.
                     // It returns null when there is no match, and in that case the description is
                     // left unset.
-                    e_reference_content reCon = allreferenceContents.Where(x => x.ref_cont_id == eq.Reference_id).SingleOrDefault();
+                    e_reference_content reCon = allreferenceContents.Where(x => x.Reference_id == eq.Reference_id).SingleOrDefault();
                     if (reCon != null)
                     {
                         eq.reference_description = reCon.Description;
@@ -510,7 +510,7 @@ namespace FenviTo
                 //for reference based questions place reference desciption
                 if (eq.Reference_id != 0)
                 {
-                    e_reference_content reCon = allreferenceContents.Where(x => x.ref_cont_id == eq.Reference_id).SingleOrDefault();
+                    e_reference_content reCon = allreferenceContents.Where(x => x.Reference_id == eq.Reference_id).SingleOrDefault();
                     if (reCon != null)
                     {
                         eq.reference_description = reCon.Description;

@@ -58,6 +58,9 @@ namespace FenviTo
         public string Qids { get; set; }
 
         [DataMember]
+        public string subjects { get; set; }
+
+        [DataMember]
         public string snos
         {
             get;

@@ -1,0 +1,2 @@
+-- Schema of the DS_ON_SchoolDefault catalog on PostgreSQL (database ds_on_schooldefault), applied by
+-- scripts/start.sh; every statement may run again. Conventions as in torrarel_questions.sql.

@@ -1,0 +1,2 @@
+-- Schema that every school catalog (DS_ON_Schoolnn, DS_ON_Others) gets on PostgreSQL, applied by
+-- scripts/start.sh; every statement may run again. Conventions as in torrarel_questions.sql.
