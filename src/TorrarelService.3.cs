@@ -26,15 +26,15 @@ namespace FenviTo
                 cmd.Connection = conn;
                 sqlAdapter.SelectCommand = cmd;
                 sqlAdapter.Fill(dt);
-                // The sections are loaded for the whole organisation and then discarded. The
-                // returned templates never carry them, so this is an extra query per call.
+                // The sections are loaded for the whole organisation, and each template takes its own.
                 var sections = getTemplateSections(OrgId);
                 var query = from row in dt.AsEnumerable()
                             select new e_paper_templates
                             {
                                 paper_Id = row.Field<int>("paper_Id"),
                                 paperTitle = row.Field<string>("paperTitle"),
-                                User_ID = row.Field<int>("User_ID")
+                                User_ID = row.Field<int>("User_ID"),
+                                Sections = sections.Where(s => s.paper_Id == row.Field<int>("paper_Id")).ToList()
                             };
                 // query is deferred, but it reads only the already-filled DataTable, so closing
                 // the connection before ToList is fine.
@@ -347,10 +347,8 @@ namespace FenviTo
                 SqlCommand cmd = new SqlCommand("e_exam_master_Insert", cnn);
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.Parameters.AddWithValue("@exam_name", InsertRecord.exam_name);
-                // Both the date and the time are nulled when start_time is unset. The test is on
-                // start_time for exam_date too, so an exam with a date but no start time is saved
-                // without its date.
-                if (InsertRecord.start_time==DateTime.MinValue)
+                // The date and the time are each nulled when unset.
+                if (InsertRecord.exam_date==DateTime.MinValue)
                 {
                     cmd.Parameters.AddWithValue("@exam_date", DBNull.Value);
                 }

@@ -41,7 +41,7 @@ namespace FenviTo
                 // the procedure reports success.
                 cmd.Parameters.Add("@exam_id", SqlDbType.Int).Direction = ParameterDirection.Output;
                 cmd.Parameters.AddWithValue("@exam_name", InsertRecord.exam_name);
-                if (InsertRecord.start_time == DateTime.MinValue)
+                if (InsertRecord.exam_date == DateTime.MinValue)
                     cmd.Parameters.AddWithValue("@exam_date", DBNull.Value);
                 else
                     cmd.Parameters.AddWithValue("@exam_date", InsertRecord.exam_date);
@@ -120,10 +120,10 @@ namespace FenviTo
                             // section's level, type and priority filters. Every call draws from
                             // the same candidate pool.
                             List<e_Questions> QuestionRecords = getMultiCriteriaQuestions(0, sectionRecord.level1_id, sectionRecord.level2_id, sectionRecord.level3_id, sectionRecord.level4_id, sectionRecord.level5_id, sectionRecord.level6_id, sectionRecord.qtype_id, sectionRecord.priority_id);
-                            // Questions are drawn only when strictly more questions match than the
-                            // section asks for. With an equal or smaller count, the section row is
-                            // kept but gets no paper questions.
-                            if (QuestionRecords.Count > sectionRecord.no_q)
+                            // Questions are drawn only when at least as many questions match as the
+                            // section asks for. With a smaller count, the section row is kept but
+                            // gets no paper questions.
+                            if (QuestionRecords.Count >= sectionRecord.no_q)
                             {
                                 // Papers are numbered from 1 to no_of_papers. With zero papers,
                                 // nothing is drawn.
@@ -137,7 +137,7 @@ namespace FenviTo
                                     foreach (int a in QuestionIndexes)
                                     {
                                         int b = a;
-                                        myQuestions.Add(QuestionRecords[b]);
+                                        myQuestions.Add(QuestionRecords[b - 1]);
                                     }
 
                                     // Clears any rows already stored for this paper number and
@@ -214,7 +214,7 @@ namespace FenviTo
 
                 cmd.Parameters.Add("@exam_id", SqlDbType.Int).Direction = ParameterDirection.Output;
                 cmd.Parameters.AddWithValue("@exam_name", InsertRecord.exam_name);
-                if (InsertRecord.start_time == DateTime.MinValue)
+                if (InsertRecord.exam_date == DateTime.MinValue)
                     cmd.Parameters.AddWithValue("@exam_date", DBNull.Value);
                 else
                     cmd.Parameters.AddWithValue("@exam_date", InsertRecord.exam_date);
@@ -403,7 +403,7 @@ namespace FenviTo
                 // is needed.
                 cmd.Parameters.AddWithValue("@exam_id", ModifyRecord.exam_id);
                 cmd.Parameters.AddWithValue("@exam_name", ModifyRecord.exam_name);
-                if (ModifyRecord.start_time == DateTime.MinValue)
+                if (ModifyRecord.exam_date == DateTime.MinValue)
                     cmd.Parameters.AddWithValue("@exam_date", DBNull.Value);
                 else
                     cmd.Parameters.AddWithValue("@exam_date", ModifyRecord.exam_date);
@@ -479,7 +479,7 @@ namespace FenviTo
                             // The same strict greater-than rule as the insert applies. A section
                             // with exactly no_q matches keeps its earlier set rows, because the
                             // delete below is skipped.
-                            if (QuestionRecords.Count > sectionRecord.no_q)
+                            if (QuestionRecords.Count >= sectionRecord.no_q)
                             {
                                 for (int i = 1; i <= ModifyRecord.no_of_papers; i++)
                                 {
@@ -488,7 +488,7 @@ namespace FenviTo
                                     foreach (int a in QuestionIndexes)
                                     {
                                         int b = a;
-                                        myQuestions.Add(QuestionRecords[b]);
+                                        myQuestions.Add(QuestionRecords[b - 1]);
                                     }
 
                                     // Removes the old "A" rows for this paper and section before

@@ -24,7 +24,7 @@ namespace FenviTo
                 sqlComm.CommandType = CommandType.StoredProcedure;
                 sqlComm.Parameters.AddWithValue("@exam_id", ModifyRecord.exam_id);
                 sqlComm.Parameters.AddWithValue("@exam_name", ModifyRecord.exam_name);
-                if (ModifyRecord.start_time == DateTime.MinValue)
+                if (ModifyRecord.exam_date == DateTime.MinValue)
                     sqlComm.Parameters.AddWithValue("@exam_date", DBNull.Value);
                 else
                     sqlComm.Parameters.AddWithValue("@exam_date", ModifyRecord.exam_date);
@@ -83,7 +83,7 @@ namespace FenviTo
                         eps_Id = Convert.ToInt32(sqlComm.Parameters["@Return"].Value);
                         if (eps_Id > 0)
                         {
-                            foreach (e_Questions questionRecord in PaperQuestions.Where(lm => lm.epse_id == 0))
+                            foreach (e_Questions questionRecord in PaperQuestions.Where(lm => lm.epse_id == 0 && lm.section_Id == sectionRecord.section_Id))
                             {
                                 sqlComm = new SqlCommand("e_exam_paper_section_questions_Insert", conn);
                                 sqlComm.CommandType = CommandType.StoredProcedure;
@@ -100,7 +100,7 @@ namespace FenviTo
                                     questionRecord.epse_id = Convert.ToInt32(sqlComm.Parameters["@epse_id_out"].Value);
                                 }
                             }
-                            List<e_Questions> templist = PaperQuestions.Where(lm => lm.epse_id != 0).ToList();
+                            List<e_Questions> templist = PaperQuestions.Where(lm => lm.epse_id != 0 && lm.section_Id == sectionRecord.section_Id).ToList();
                             if (templist.Count > 0)
                             {
                                 for (paper_Type = 1; paper_Type <= ModifyRecord.no_of_papers; paper_Type++)

@@ -195,7 +195,7 @@ namespace FenviTo
 
                 SqlCmd.Parameters.AddWithValue("@exam_id", InsertRecord.exam_id);
                 SqlCmd.Parameters.AddWithValue("@exam_name", InsertRecord.exam_name);
-                if (InsertRecord.start_time == DateTime.MinValue)
+                if (InsertRecord.exam_date == DateTime.MinValue)
                 {
                     SqlCmd.Parameters.AddWithValue("@exam_date", System.DBNull.Value);
                 }
@@ -325,7 +325,7 @@ namespace FenviTo
 
                 SqlCmd.Parameters.AddWithValue("@exam_id", InsertRecord.exam_id);
                 SqlCmd.Parameters.AddWithValue("@exam_name", InsertRecord.exam_name);
-                if (InsertRecord.start_time == DateTime.MinValue)
+                if (InsertRecord.exam_date == DateTime.MinValue)
                 {
                     SqlCmd.Parameters.AddWithValue("@exam_date", System.DBNull.Value);
                 }

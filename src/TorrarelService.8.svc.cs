@@ -71,13 +71,10 @@ namespace FenviTo
                                 {
                                     if ((q.Where(f => f.Group_id == Convert.ToInt32(dr["Group_id"])).ToList()).Count == 0)
                                     {
-                                        // Reference_id is read by the query but not copied here or
-                                        // in the two branches below, so eq.Reference_id keeps its
-                                        // default. With that default, the reference description
-                                        // step after the loop finds nothing to attach.
                                         e_Questions eq = new e_Questions();
                                         eq.Question_ID = Convert.ToInt32(dr["Question_ID"]);
                                         eq.Criteria_Id = Convert.ToInt32(dr["Criteria_Id"]);
+                                        eq.Reference_id = dr.IsNull("Reference_id") ? 0 : dr.Field<int>("Reference_id");
                                         eq.priority_id = Convert.ToInt32(dr["priority_id"]);
                                         eq.Group_id = Convert.ToInt32(dr["Group_id"]);
                                         eq.question = Convert.ToString(dr["question"]);
@@ -98,6 +95,7 @@ namespace FenviTo
                                     e_Questions eq = new e_Questions();
                                     eq.Question_ID = Convert.ToInt32(dr["Question_ID"]);
                                     eq.Criteria_Id = Convert.ToInt32(dr["Criteria_Id"]);
+                                    eq.Reference_id = dr.IsNull("Reference_id") ? 0 : dr.Field<int>("Reference_id");
                                     eq.priority_id = Convert.ToInt32(dr["priority_id"]);
                                     eq.Group_id = Convert.ToInt32(dr["Group_id"]);
                                     eq.question = Convert.ToString(dr["question"]);
@@ -118,6 +116,7 @@ namespace FenviTo
                                 e_Questions eq = new e_Questions();
                                 eq.Question_ID = Convert.ToInt32(dr["Question_ID"]);
                                 eq.Criteria_Id = Convert.ToInt32(dr["Criteria_Id"]);
+                                eq.Reference_id = dr.IsNull("Reference_id") ? 0 : dr.Field<int>("Reference_id");
                                 eq.priority_id = Convert.ToInt32(dr["priority_id"]);
                                 eq.Group_id = Convert.ToInt32(dr["Group_id"]);
                                 eq.question = Convert.ToString(dr["question"]);
@@ -155,12 +154,10 @@ namespace FenviTo
                     {
                         foreach (DataRow dr in dt.Rows)
                         {
-                            // Unlike the filtered pass, this copy leaves Reference_id unset. The
-                            // reference description loop below therefore never fills in questions
-                            // added here.
                             e_Questions eq = new e_Questions();
                             eq.Question_ID = Convert.ToInt32(dr["Question_ID"]);
                             eq.Criteria_Id = Convert.ToInt32(dr["Criteria_Id"]);
+                            eq.Reference_id = dr.IsNull("Reference_id") ? 0 : dr.Field<int>("Reference_id");
                             eq.priority_id = Convert.ToInt32(dr["priority_id"]);
                             eq.Group_id = Convert.ToInt32(dr["Group_id"]);
                             eq.question = Convert.ToString(dr["question"]);
@@ -248,7 +245,7 @@ namespace FenviTo
                 cmd.Parameters.AddWithValue("@exam_name", InsertRecord.exam_name);
 
                 // the following code to store null date torrarel program is downloaded post description while inserting 11-01-1900 date
-                if (InsertRecord.start_time == DateTime.MinValue)
+                if (InsertRecord.exam_date == DateTime.MinValue)
                 {
                     cmd.Parameters.AddWithValue("@exam_date", DBNull.Value);
                 }
@@ -537,7 +534,7 @@ namespace FenviTo
                 cmd.Parameters.AddWithValue("@exam_name", InsertRecord.exam_name);
 
                 // the following code to store null date torrarel program is downloaded post description while inserting 11-01-1900 date
-                if (InsertRecord.start_time == DateTime.MinValue)
+                if (InsertRecord.exam_date == DateTime.MinValue)
                 {
                     cmd.Parameters.AddWithValue("@exam_date", DBNull.Value);
                 }
