@@ -1430,6 +1430,75 @@ BEGIN
     RETURN 1;
 END $$;
 
+-- J24 online exams for students: a student's sitting of an exam (end_time NULL while it is under way)
+CREATE TABLE IF NOT EXISTS exam_result_main (
+    id serial PRIMARY KEY,
+    exam_id int NOT NULL,
+    Reg_no int NOT NULL,
+    start_time timestamp,
+    end_time timestamp
+);
+
+-- The student starts the exam (the first call records the start); 1 hands out the paper.
+CREATE OR REPLACE FUNCTION exam_result_main_Insert(exam_id int DEFAULT NULL, Reg_no int DEFAULT NULL,
+    presenttime timestamp DEFAULT NULL) RETURNS int LANGUAGE plpgsql AS $$
+#variable_conflict use_variable
+BEGIN
+    INSERT INTO exam_result_main (exam_id, Reg_no, start_time)
+    SELECT exam_id, Reg_no, presenttime
+    WHERE NOT EXISTS (SELECT 1 FROM exam_result_main m WHERE m.exam_id = exam_id AND m.Reg_no = Reg_no);
+    RETURN 1;
+END $$;
+
+-- The answers of @QIds and @ans_givens, in parallel (an empty answer is unanswered: NULL), replace the
+-- earlier ones of that exam and student; the sitting ends at @presenttime.
+CREATE OR REPLACE FUNCTION e_exam_result_Insert(exam_id int DEFAULT NULL, Reg_no int DEFAULT NULL, QIds text DEFAULT NULL,
+    ans_givens text DEFAULT NULL, presenttime timestamp DEFAULT NULL) RETURNS int LANGUAGE plpgsql AS $$
+#variable_conflict use_variable
+BEGIN
+    DELETE FROM exam_result r WHERE r.exam_id = exam_id AND r.Reg_no = Reg_no;
+    INSERT INTO exam_result (exam_id, Reg_no, QId, ans_given, ans_time, orderno)
+    SELECT exam_id, Reg_no, trim(q.v)::int, nullif(trim(a.v), ''), coalesce(presenttime, localtimestamp), q.i::int
+    FROM unnest(string_to_array(QIds, ',')) WITH ORDINALITY q(v, i)
+    LEFT JOIN unnest(string_to_array(ans_givens, ',')) WITH ORDINALITY a(v, i) ON a.i = q.i
+    WHERE trim(q.v) <> '' ORDER BY q.i;
+    UPDATE exam_result_main m SET end_time = coalesce(presenttime, localtimestamp)
+    WHERE m.exam_id = exam_id AND m.Reg_no = Reg_no;
+    IF NOT FOUND THEN
+        INSERT INTO exam_result_main (exam_id, Reg_no, start_time, end_time)
+        VALUES (exam_id, Reg_no, coalesce(presenttime, localtimestamp), coalesce(presenttime, localtimestamp));
+    END IF;
+    RETURN 1;
+END $$;
+
+-- J25 self tests: the attempt as an e_exam_master row of type 'S' dated @presenttime when no date is given,
+-- with the answers of @questionids and @ans_givens as the student's results; returns the new exam id.
+CREATE OR REPLACE FUNCTION e_selfexam_Insert(exam_name text DEFAULT NULL, exam_date timestamp DEFAULT NULL,
+    exam_date_type text DEFAULT NULL, start_time timestamp DEFAULT NULL, start_time_type text DEFAULT NULL,
+    duration_min smallint DEFAULT NULL, duration_min_type text DEFAULT NULL, exam_for_subjectId int DEFAULT NULL,
+    exam_forsubject_type text DEFAULT NULL, exam_type text DEFAULT NULL, question_marks numeric DEFAULT NULL,
+    negative_marks numeric DEFAULT NULL, OrgId int DEFAULT NULL, status text DEFAULT NULL,
+    exam_for_courseId int DEFAULT NULL, student_id int DEFAULT NULL, questionids text DEFAULT NULL,
+    ans_givens text DEFAULT NULL, presenttime timestamp DEFAULT NULL) RETURNS int LANGUAGE plpgsql AS $$
+#variable_conflict use_variable
+DECLARE new_id int;
+BEGIN
+    INSERT INTO e_exam_master (exam_name, exam_date, exam_date_type, start_time, start_time_type, duration_min,
+        duration_min_type, exam_for_subjectId, exam_forsubject_type, exam_type, question_marks, negative_marks, OrgId,
+        status, prepared_date, exam_for_courseId)
+    VALUES (exam_name, coalesce(exam_date, presenttime), exam_date_type, start_time, start_time_type,
+        coalesce(duration_min, 0), duration_min_type, coalesce(exam_for_subjectId, 0), exam_forsubject_type, 'S',
+        coalesce(question_marks, 0), coalesce(negative_marks, 0), OrgId, status, coalesce(presenttime, localtimestamp),
+        coalesce(exam_for_courseId, 0))
+    RETURNING e_exam_master.exam_id INTO new_id;
+    INSERT INTO exam_result (exam_id, Reg_no, QId, ans_given, ans_time, orderno)
+    SELECT new_id, student_id, trim(q.v)::int, nullif(trim(a.v), ''), coalesce(presenttime, localtimestamp), q.i::int
+    FROM unnest(string_to_array(questionids, ',')) WITH ORDINALITY q(v, i)
+    LEFT JOIN unnest(string_to_array(ans_givens, ',')) WITH ORDINALITY a(v, i) ON a.i = q.i
+    WHERE trim(q.v) <> '' ORDER BY q.i;
+    RETURN new_id;
+END $$;
+
 -- J26 staff sign-in: userlogin (IsUserLogin), EmployeeMaster (getEmployeeMasterById)
 CREATE TABLE IF NOT EXISTS userlogin (
     Emp_ID int NOT NULL,

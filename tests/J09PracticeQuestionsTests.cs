@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>An org with a priority, a question type and two criteria (category and course = org).</summary>
+    /// <summary>An org with a priority, a question type and two criteria (category and course = org, subject = -org).</summary>
     public record Bank(int Org, int P, int T, int C1, int C2, int Chapter, int Topic)
     {
         public static Bank New()
@@ -14,8 +14,8 @@ namespace Tests
             Soap.Call("Insert_questionType", ("InsertRecord", new { OrgId = o, status = "Y", qtype_description = "MCQ" }));
             foreach (int n in new[] { 1, 2 })
                 Soap.Call("Insert_Criteria", ("InsertRecord", new { OrgId = o, Topicorderno = n, category_id = o,
-                    chapter_description = "C", class_Id = o, orderno = n, status = "Y", subject_Id = 1, topic_description = "T" }));
-            var c = Soap.Call("getChaptersList", ("category_id", o), ("class_Id", o), ("subject_Id", 1), ("orgid", o), ("status", "Y")).Items();
+                    chapter_description = "C", class_Id = o, orderno = n, status = "Y", subject_Id = -o, topic_description = "T" }));
+            var c = Soap.Call("getChaptersList", ("category_id", o), ("class_Id", o), ("subject_Id", -o), ("orgid", o), ("status", "Y")).Items();
             return new Bank(o, Soap.Call("getpriorityList", ("orgid", o)).Items()[0].I("priority_id"),
                 Soap.Call("getquestionTypeList", ("orgid", o)).Items()[0].I("qtype_id"),
                 c[0].I("Criteria_Id"), c[1].I("Criteria_Id"), c[0].I("chapter_id"), c[0].I("topic_id"));
@@ -62,14 +62,14 @@ namespace Tests
             var b = Bank.New();
             object Five(int subject, int qid = 0, int from = 0) => new { FromCriteria_Id = from, OrgId = b.Org, category_id = b.Org,
                 chapter_id = b.Chapter, class_Id = b.Org, priority_id = b.P, qtype_id = b.T, subject_Id = subject, topic_id = b.Topic, QId = qid };
-            Assert.Equal(1, Soap.Call("Insert_practice_questions_NoCriteria", ("InsertRecord", Five(2))).Int());
-            Assert.Equal(1, Soap.Call("Insert_practice_questions_NoCriteria", ("InsertRecord", Five(2))).Int());
-            int made = Soap.Call("getCriteriaID", ("category_id", b.Org), ("class_Id", b.Org), ("subject_Id", 2),
+            Assert.Equal(1, Soap.Call("Insert_practice_questions_NoCriteria", ("InsertRecord", Five(-b.Org - 1))).Int());
+            Assert.Equal(1, Soap.Call("Insert_practice_questions_NoCriteria", ("InsertRecord", Five(-b.Org - 1))).Int());
+            int made = Soap.Call("getCriteriaID", ("category_id", b.Org), ("class_Id", b.Org), ("subject_Id", -b.Org - 1),
                 ("chapter_id", b.Chapter), ("topic_id", b.Topic), ("orgid", b.Org), ("status", "Y")).Int();
             int[] q = b.Ids(made);
             Assert.Equal(2, q.Length);
-            // to subject 1: the five ids of C1, which exists
-            Assert.Equal(1, Soap.Call("Move_practice_questions_No_criteria", ("InsertRecord", Five(1, q[0], made))).Int());
+            // to the five ids of C1, which exists
+            Assert.Equal(1, Soap.Call("Move_practice_questions_No_criteria", ("InsertRecord", Five(-b.Org, q[0], made))).Int());
             Assert.Equal(new[] { q[0], q[1] }, b.Ids(b.C1).Concat(b.Ids(made)));
         }
     }

@@ -344,11 +344,11 @@ namespace FenviTo.Database
 
             // The .doc and .html files share one base name. The returned markup depends on that
             // when it builds both URLs.
-            doc.SaveToFile(HttpContext.Current.Server.MapPath("ReportDocs") + "\\" + sFilename, FileFormat.Doc);
+            doc.SaveToFile(System.IO.Path.Combine(HttpRuntime.AppDomainAppPath, "ReportDocs") + "\\" + sFilename, FileFormat.Doc);
 
             // Replace swaps the only ".doc" in the name, at its end, because the prefix and
             // timestamp contain no ".doc".
-            doc.SaveToFile(HttpContext.Current.Server.MapPath("ReportDocs") + "\\" + sFilename.Replace(".doc", ".html"), FileFormat.Html);
+            doc.SaveToFile(System.IO.Path.Combine(HttpRuntime.AppDomainAppPath, "ReportDocs") + "\\" + sFilename.Replace(".doc", ".html"), FileFormat.Html);
             var sHTMLURL = "";
 
             // The embedded viewer loads the HTML copy through ServiceIP over http, not from a

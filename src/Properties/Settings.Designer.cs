@@ -3,12 +3,11 @@ using System.Configuration;
 namespace FenviTo.Properties
 {
     /// <summary>
-    /// The application settings of the service, read from the applicationSettings section of
-    /// Web.config.
+    /// The application settings of the service, read from the appSettings of Web.config.
     /// </summary>
-    internal sealed partial class Settings : ApplicationSettingsBase
+    internal sealed partial class Settings
     {
-        private static Settings defaultInstance = (Settings)Synchronized(new Settings());
+        private static readonly Settings defaultInstance = new Settings();
 
         public static Settings Default
         {
@@ -18,11 +17,9 @@ namespace FenviTo.Properties
         /// <summary>
         /// Host and port where the service's ReportDocs folder is served over http.
         /// </summary>
-        [ApplicationScopedSetting]
-        [DefaultSettingValue("127.0.0.1:8080")]
         public string ServiceIP
         {
-            get { return (string)this["ServiceIP"]; }
+            get { return ConfigurationManager.AppSettings["ServiceIP"]; }
         }
     }
 }
