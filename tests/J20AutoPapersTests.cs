@@ -7,7 +7,8 @@ namespace Tests
     /// <summary>Question papers' inputs and readings, shared by the J20-J22 tests.</summary>
     static class Papers
     {
-        /// <summary>An organisation with a question type and n questions (the first on a passage, if given) placed under a course of its own hierarchy.</summary>
+        /// <summary>An organisation with a question type and n questions "Qi" (choices "onei", "twoi", answer "B", explanation "whyi"; Q1 on a
+        /// passage, if given) placed under the course B.Sc of its own hierarchy Courses.</summary>
         public static (int Org, int QType, int Hc, int Course, int[] Qs, int Ref) Bank(int n, string passage = null)
         {
             int org = Soap.NewOrg();
@@ -19,8 +20,8 @@ namespace Tests
             int title = Soap.Call("Insert_Title", ("InsertRecord", new { DOC = DateTime.Now, OrgId = org, Title = "T" + org, User_ID = 1, subject_Id = group })).Int();
             for (int i = 1; i <= n; i++)
                 Soap.Call("Insert_e_questions", ("InsertRecord", new { OrgId = org, Reference_id = i == 1 ? reference : 0, Title_ID = title,
-                    answer = "B", choice_one = "one" + i, isTitle = "Y", qtype_id = qtype, question = "Q" + i }));
-            int[] qs = Soap.Call("getTitleQuestions", ("Title_Id", title)).Items().Select(q => q.I("Question_ID")).ToArray();
+                    answer = "B", answer_explanation = "why" + i, choice_one = "one" + i, choice_two = "two" + i, isTitle = "Y", qtype_id = qtype, question = "Q" + i }));
+            int[] qs = Soap.Call("getTitleQuestions", ("Title_Id", title)).Items().OrderBy(q => q.V("question")).Select(q => q.I("Question_ID")).ToArray();
             Soap.Call("Insert_HierarchyCategory", ("InsertRecord", new { HC_Name = "Courses", HC_Names = "Course", HC_Nos = "1", OrgId = org, no_of_levels = (short)1 }));
             int hc = Soap.Call("getHierarchyCategory", ("org", org)).Items().Single().I("HierarchyCategory");
             Soap.Call("Insert_HierarchyItems", ("InsertRecord", new { HC_No = 1, HierarchyCategory = hc, Item_Id_inner = 0, Item_Name = "B.Sc" }));

@@ -4,31 +4,15 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The J23-J25 bank: an organisation (its id is also the student id) with an MCQ type and questions "Qi", choices "onei", "twoi",
-    /// answer "B", explanation "whyi", Q1 on the passage "Read this", all under the course B.Sc of its hierarchy Courses.</summary>
+    /// <summary>The J23-J25 bank: the papers' bank (Papers.Bank) with Q1 on the passage "Read this" and its question type flagged MCQ;
+    /// the organisation's id is also the student id.</summary>
     static class Online
     {
         public static (int Org, int Hc, int Course, int[] Qs) Bank(int n)
         {
-            int org = Soap.NewOrg();
-            const string db = "torrarel_questions";
-            int reference = (int)Soap.Sql(db, "insert into e_reference_content (Reference_name, Description, OrgId) values ('P', 'Read this', $1) returning Reference_id", org);
-            Soap.Call("Insert_questionType", ("InsertRecord", new { OrgId = org, orderno = 1, status = "Y", qtype_description = "MCQ" }));
-            int qtype = Soap.Call("getquestionTypeList", ("orgid", org)).Items().Single().I("qtype_id");
-            Soap.Sql(db, "update questionType set isMCQ = 'Y' where qtype_id = $1", qtype);
-            int group = (int)Soap.Sql(db, "insert into e_question_Group_categories (QG_description, OrgId) values ('G', $1) returning Qgroup_Id", org);
-            int title = Soap.Call("Insert_Title", ("InsertRecord", new { DOC = DateTime.Now, OrgId = org, Title = "T" + org, User_ID = 1, subject_Id = group })).Int();
-            for (int i = 1; i <= n; i++)
-                Soap.Call("Insert_e_questions", ("InsertRecord", new { OrgId = org, Reference_id = i == 1 ? reference : 0, Title_ID = title, answer = "B",
-                    answer_explanation = "why" + i, choice_one = "one" + i, choice_two = "two" + i, isTitle = "Y", qtype_id = qtype, question = "Q" + i }));
-            int[] qs = Soap.Call("getTitleQuestions", ("Title_Id", title)).Items().OrderBy(q => q.V("question")).Select(q => q.I("Question_ID")).ToArray();
-            Soap.Call("Insert_HierarchyCategory", ("InsertRecord", new { HC_Name = "Courses", HC_Names = "Course", HC_Nos = "1", OrgId = org, no_of_levels = (short)1 }));
-            int hc = Soap.Call("getHierarchyCategory", ("org", org)).Items().Single().I("HierarchyCategory");
-            Soap.Call("Insert_HierarchyItems", ("InsertRecord", new { HC_No = 1, HierarchyCategory = hc, Item_Id_inner = 0, Item_Name = "B.Sc" }));
-            int course = Soap.Call("getHierarchyItems", ("HierarchyCategory", hc)).Items().Single().I("Item_ID");
-            string zeros = string.Join(",", qs.Select(q => 0));
-            Soap.Call("Insert_Questions_Hierarchywise", ("InsertRecord", new { Group_ids = zeros, HNo1_Item_ID = course, OrgId = org, Question_IDs = string.Join(",", qs), priority_ids = zeros }));
-            return (org, hc, course, qs);
+            var b = Papers.Bank(n, "Read this");
+            Soap.Sql("torrarel_questions", "update questionType set isMCQ = 'Y' where qtype_id = $1", b.QType);
+            return (b.Org, b.Hc, b.Course, b.Qs);
         }
     }
 
