@@ -960,12 +960,8 @@ CREATE OR REPLACE FUNCTION e_Questions_Hierarchywise_moving_Insert(HNo1_Item_ID 
 RETURNS int LANGUAGE plpgsql AS $$
 #variable_conflict use_variable
 BEGIN
-    DELETE FROM e_Questions_Hierarchywise h USING e_Questions_Criteria c
-    WHERE h.Criteria_Id = c.Criteria_Id
-      AND c.HNo1_Item_ID = coalesce(HNo1_Item_ID_From, 0) AND c.HNo2_Item_ID = coalesce(HNo2_Item_ID_From, 0)
-      AND c.HNo3_Item_ID = coalesce(HNo3_Item_ID_From, 0) AND c.HNo4_Item_ID = coalesce(HNo4_Item_ID_From, 0)
-      AND c.HNo5_Item_ID = coalesce(HNo5_Item_ID_From, 0) AND c.HNo6_Item_ID = coalesce(HNo6_Item_ID_From, 0)
-      AND h.Question_ID IN (SELECT trim(q.v)::int FROM unnest(string_to_array(Question_IDs, ',')) AS q(v) WHERE trim(q.v) <> '');
+    PERFORM e_Questions_Hierarchywise_Deleting(HNo1_Item_ID_From, HNo2_Item_ID_From, HNo3_Item_ID_From, HNo4_Item_ID_From,
+        HNo5_Item_ID_From, HNo6_Item_ID_From, Question_IDs);
     RETURN e_Questions_Hierarchywise_Insert(HNo1_Item_ID, HNo2_Item_ID, HNo3_Item_ID, HNo4_Item_ID, HNo5_Item_ID, HNo6_Item_ID,
         Question_IDs, priority_ids, Group_ids, OrgId);
 END $$;
