@@ -476,9 +476,8 @@ namespace FenviTo
                             // The candidates are fetched fresh on every modify, so saving the same
                             // exam again redraws different questions.
                             List<e_Questions> QuestionRecords = getMultiCriteriaQuestions(0, sectionRecord.level1_id, sectionRecord.level2_id, sectionRecord.level3_id, sectionRecord.level4_id, sectionRecord.level5_id, sectionRecord.level6_id, sectionRecord.qtype_id, sectionRecord.priority_id);
-                            // The same strict greater-than rule as the insert applies. A section
-                            // with exactly no_q matches keeps its earlier set rows, because the
-                            // delete below is skipped.
+                            // As in the insert, questions are drawn only when at least as many
+                            // questions match as the section asks for.
                             if (QuestionRecords.Count >= sectionRecord.no_q)
                             {
                                 for (int i = 1; i <= ModifyRecord.no_of_papers; i++)

@@ -1,5 +1,5 @@
 // A stand-in for Spire.Doc, written for this project. It holds only the members that
-// src/Database/Database.cs uses (see shared/inventory/spire-doc.md). It keeps the document the
+// src/Database/Database.cs uses. It keeps the document the
 // service builds and saves it as one HTML page (FileFormat.Html) or as Word-readable HTML
 // (FileFormat.Doc), which Word and LibreOffice open as a document.
 using System;

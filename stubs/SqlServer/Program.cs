@@ -8,15 +8,13 @@ using Npgsql;
 
 static class Program
 {
-    public static readonly bool Log = Environment.GetEnvironmentVariable("SQLSERVER_STANDIN_LOG") == "1";
-    public static readonly string PgBase = Environment.GetEnvironmentVariable("SQLSERVER_STANDIN_PG") ?? "Host=/var/run/postgresql;Username=root";
+    public const string PgBase = "Host=/var/run/postgresql;Username=root";
 
     static void Main()
     {
-        int port = int.TryParse(Environment.GetEnvironmentVariable("SQLSERVER_STANDIN_PORT"), out var p) ? p : 1433;
-        var listener = new TcpListener(IPAddress.Loopback, port);
+        var listener = new TcpListener(IPAddress.Loopback, 1433);
         listener.Start();
-        Console.WriteLine($"SQL Server stand-in listening on 127.0.0.1:{port}");
+        Console.WriteLine("SQL Server stand-in listening on 127.0.0.1:1433");
         while (true)
         {
             var client = listener.AcceptTcpClient();
@@ -259,7 +257,6 @@ sealed class Session(TcpClient tcp)
     NpgsqlCommand Command(string sql)
     {
         if (pg.State != ConnectionState.Open) { pg.Dispose(); pg = Open(); }
-        if (Program.Log) Console.WriteLine($"[{db}] {string.Join(' ', sql.Split((char[])['\r', '\n'], StringSplitOptions.RemoveEmptyEntries)).Trim()}");
         return new NpgsqlCommand(sql, pg);
     }
 
@@ -331,7 +328,6 @@ sealed class Session(TcpClient tcp)
     void Failed(Tokens t, Exception e, byte doneToken)
     {
         string msg = e is PostgresException pe ? pe.MessageText : e.Message;
-        if (Program.Log) Console.WriteLine($"[{db}] error: {msg}");
         t.Error(50000, msg);
         t.Done(doneToken, Error, 0, 0);
     }
