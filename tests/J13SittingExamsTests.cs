@@ -10,6 +10,9 @@ namespace Tests
         {
             var b = Bank.New();
             int[] q = b.Add(b.C1, "a", "b", "c");
+            // exam_result also holds the online exams' answers, and getTestView counts an exam's answers by its id
+            // alone: this exam's id is kept clear of theirs
+            Soap.Sql("torrarel_questions", "select setval('exam_master_exam_id_seq', greatest(nextval('exam_master_exam_id_seq'), 1000000))");
             Assert.Equal(1, Soap.Call("Insert_Exam_Master", ("InsertRecord", J10PracticeExamsTests.Exam(b, "Weekly", b.C1.ToString(), "3"))).Int());
             int reg = J12RegistrationTests.Register(b.Org, "Ravi");
             var toWrite = Soap.Call("getExamListTobeWritten", ("studentid", reg), ("categoryid", b.Org), ("courseid", b.Org), ("testType", "Weekly"));
