@@ -209,10 +209,9 @@ BEGIN
     RETURN 1;
 END $$;
 
--- J7 question types (questionType_Id: the given SQL of getquestionType filters on it; it holds qtype_id)
+-- J7 question types
 CREATE TABLE IF NOT EXISTS questionType (
     qtype_id serial PRIMARY KEY,
-    questionType_Id int GENERATED ALWAYS AS (qtype_id) STORED,
     qtype_description varchar(200) NOT NULL,
     OrgId int NOT NULL,
     status varchar(1) NOT NULL DEFAULT 'Y',
@@ -496,9 +495,9 @@ END $$;
 CREATE TABLE IF NOT EXISTS exam_master (
     exam_id serial PRIMARY KEY,
     exam_name text,
-    exam_date timestamp NOT NULL,
+    exam_date timestamp,
     duration_min int NOT NULL DEFAULT 0,
-    start_time timestamp NOT NULL,
+    start_time timestamp,
     IsExactTime text,
     category_id int NOT NULL DEFAULT 0,
     class_Id int NOT NULL DEFAULT 0,

@@ -380,7 +380,7 @@ namespace FenviTo
 
 
                 SqlCommand Command;
-                Command = new SqlCommand("select qtype_id,qtype_description,orderno,status from questionType where questionType_Id=" + questionType_id + " and orgId=" + orgid);
+                Command = new SqlCommand("select qtype_id,qtype_description,orderno,status from questionType where qtype_id=" + questionType_id + " and orgId=" + orgid);
                 Conn.Open();
                 Command.Connection = Conn;
                 using (SqlDataReader reader = Command.ExecuteReader())

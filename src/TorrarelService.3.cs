@@ -177,9 +177,9 @@ namespace FenviTo
                     // Strips the trailing "and " (four characters) and leaves one space before the
                     // closing parenthesis, so "HNo1_Item_ID=3 and HNo2_Item_ID=7 and " becomes
                     // "HNo1_Item_ID=3 and HNo2_Item_ID=7 ". If every level is zero or negative,
-                    // testCond stays empty and the subquery ends in a bare "where", which the
-                    // server rejects.
+                    // there is no level to look the criteria up by, and no question comes back.
                     if(testCond.Length > 0)testCond=testCond.Substring(0,testCond.Length-4);
+                    else testCond="1=0 ";
 
                     criteria = " where eh.Criteria_Id in (select Criteria_Id from e_Questions_Criteria where " + testCond+")";
                 }

@@ -351,7 +351,7 @@ namespace FenviTo
             {
                 DataTable dt = new DataTable();
                 SqlDataAdapter adapter = new SqlDataAdapter();
-                SqlCommand cmd = new SqlCommand("select Reg_no,reg_date,Firstname,Middlename,Lastname,address,email,mobile,phone,username,password,category_id,class_Id,student_id,status,OrgId from registration where OrgId=@OrgId ");
+                SqlCommand cmd = new SqlCommand("select Reg_no,reg_date,Firstname,Middlename,Lastname,address,email,mobile,phone,username,category_id,class_Id,student_id,status,OrgId from registration where OrgId=@OrgId ");
                 cmd.Parameters.AddWithValue("@OrgId", OrgId);
                 conn.Open();
                 cmd.Connection = conn;
@@ -370,7 +370,6 @@ namespace FenviTo
                                mobile = row.Field<string>("mobile"),
                                phone = row.Field<string>("phone"),
                                username = row.Field<string>("username"),
-                               password = row.Field<string>("password"),
                                category_id = row.Field<int>("category_id"),
                                class_Id = row.Field<int>("class_Id"),
                                student_id = row.Field<int>("student_id"),
@@ -389,7 +388,7 @@ namespace FenviTo
             {
                 DataTable dt = new DataTable();
                 SqlDataAdapter adapter = new SqlDataAdapter();
-                SqlCommand cmd = new SqlCommand("select em.exam_id,em.exam_name,em.exam_date,em.duration_min,em.start_time,em.IsExactTime,em.subjects,IsExactDate from (exam_master em inner join exam_result er on er.exam_id=em.exam_id) where er.Reg_no=@Reg_no and em.category_id=@category_id and em.class_Id=@class_Id and em.status='Y' and em.testType=@testType group by em.exam_id,em.exam_name,em.exam_date,em.duration_min,em.start_time,em.IsExactTime,em.subjects");
+                SqlCommand cmd = new SqlCommand("select em.exam_id,em.exam_name,em.exam_date,em.duration_min,em.start_time,em.IsExactTime,em.subjects,IsExactDate from (exam_master em inner join exam_result er on er.exam_id=em.exam_id) where er.Reg_no=@Reg_no and em.category_id=@category_id and em.class_Id=@class_Id and em.status='Y' and em.testType=@testType group by em.exam_id,em.exam_name,em.exam_date,em.duration_min,em.start_time,em.IsExactTime,em.subjects,em.IsExactDate");
                 cmd.Parameters.AddWithValue("@Reg_no", studentid);
                 cmd.Parameters.AddWithValue("@category_id", categoryid);
                 cmd.Parameters.AddWithValue("@class_Id", courseid);
@@ -403,9 +402,9 @@ namespace FenviTo
                            {
                                exam_id = row.Field<int>("exam_id"),
                                exam_name = row.Field<string>("exam_name"),
-                               exam_date = row.Field<DateTime>("exam_date"),
+                               exam_date = row.IsNull("exam_date") ? DateTime.MinValue : row.Field<DateTime>("exam_date"),
                                duration_min = row.Field<int>("duration_min"),
-                               start_time = row.Field<DateTime>("start_time"),
+                               start_time = row.IsNull("start_time") ? DateTime.MinValue : row.Field<DateTime>("start_time"),
                                IsExactTime = row.Field<string>("IsExactTime"),
                                subjects = row.Field<string>("subjects"),
                                IsExactDate = row.Field<string>("IsExactDate"),
@@ -438,9 +437,9 @@ namespace FenviTo
                            {
                                exam_id = row.Field<int>("exam_id"),
                                exam_name = row.Field<string>("exam_name"),
-                               exam_date = row.Field<DateTime>("exam_date"),
+                               exam_date = row.IsNull("exam_date") ? DateTime.MinValue : row.Field<DateTime>("exam_date"),
                                duration_min = row.Field<int>("duration_min"),
-                               start_time = row.Field<DateTime>("start_time"),
+                               start_time = row.IsNull("start_time") ? DateTime.MinValue : row.Field<DateTime>("start_time"),
                                subjects = row.Field<string>("subjects"),
                                string_exam_date = row.IsNull("exam_date") ? "" : row.Field<DateTime>("exam_date").ToString("dd/MM/yyyy"),
                                string_start_time = row.IsNull("start_time") ? "" : row.Field<DateTime>("start_time").ToString("hh:mm tt"),
@@ -514,7 +513,7 @@ namespace FenviTo
                 DataTable dt = new DataTable();
                 DataTable dt1 = new DataTable();
                 SqlDataAdapter adapter = new SqlDataAdapter();
-                SqlCommand cmd = new SqlCommand("select em.exam_id,count(er.QId) as totalqs,(select count(*) from exam_result err inner join practice_questions pq on pq.QId=err.QId where err.exam_id=em.exam_id and err.ans_given=pq.answer) as rtans,(select count(*) from exam_result err inner join practice_questions pq on pq.QId=err.QId where err.exam_id=em.exam_id and err.ans_given is null) as nullans from exam_master em inner join exam_result er on er.exam_id=em.exam_id where er.Reg_no=@Reg_no  group by em.exam_id");
+                SqlCommand cmd = new SqlCommand("select em.exam_id,count(er.QId) as totalqs,(select count(*) from exam_result err inner join practice_questions pq on pq.QId=err.QId where err.exam_id=em.exam_id and err.Reg_no=@Reg_no and err.ans_given=pq.answer) as rtans,(select count(*) from exam_result err inner join practice_questions pq on pq.QId=err.QId where err.exam_id=em.exam_id and err.Reg_no=@Reg_no and err.ans_given is null) as nullans from exam_master em inner join exam_result er on er.exam_id=em.exam_id where er.Reg_no=@Reg_no  group by em.exam_id");
                 cmd.Parameters.AddWithValue("@Reg_no", studentid);
                 conn.Open();
                 cmd.Connection = conn;

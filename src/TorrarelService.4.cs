@@ -108,6 +108,7 @@ namespace FenviTo
                 {
                     rcount += 1;
                     item.sno = rcount;
+                    item.answergiven = examans.Where(x => x.QId == item.Question_ID).Select(x => x.ans_given).FirstOrDefault() ?? "";
                     if (item.Reference_id != 0)
                     {
                         e_reference_content referanceref = examrefStuf.Where(x => x.Reference_id == item.Reference_id).SingleOrDefault();

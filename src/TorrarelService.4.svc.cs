@@ -20,7 +20,7 @@ namespace FenviTo
             {
                 DataTable dtble = new DataTable();
                 SqlDataAdapter adapt = new SqlDataAdapter();
-                SqlCommand comd = new SqlCommand("select et.QId,pq.question,pq.choice_one,pq.choice_two,pq.choice_three,pq.choice_four,pq.answer,pq.answer_explanation,er.ans_given,er.orderno,er.ans_time from (((exam_trans  et inner join exam_master em on em.exam_id=et.exam_id) inner join practice_questions pq on pq.QId=et.QId) inner join exam_result er on er.QId=et.QId) where em.exam_id=" + examid + " and er.Reg_no=" + studentid + "  order by er.orderno");
+                SqlCommand comd = new SqlCommand("select et.QId,pq.question,pq.choice_one,pq.choice_two,pq.choice_three,pq.choice_four,pq.answer,pq.answer_explanation,er.ans_given,er.orderno,er.ans_time from (((exam_trans  et inner join exam_master em on em.exam_id=et.exam_id) inner join practice_questions pq on pq.QId=et.QId) inner join exam_result er on er.QId=et.QId and er.exam_id=et.exam_id) where em.exam_id=" + examid + " and er.Reg_no=" + studentid + "  order by er.orderno");
 
                 conn.Open();
 
@@ -82,7 +82,8 @@ namespace FenviTo
             {
                 DataTable dtble = new DataTable();
                 SqlDataAdapter adapt = new SqlDataAdapter();
-                SqlCommand comd = new SqlCommand("select chm.chapter_id,chm.chapter_description,chm.orderno from criteria_master cm inner join chapter_master chm on chm.chapter_id=cm.chapter_id  where subject_Id=" + subjectid + " and cm.status='Y' group by chm.chapter_id,chm.chapter_description,chm.orderno order by chm.orderno");
+                SqlCommand comd = new SqlCommand("select chm.chapter_id,chm.chapter_description,chm.orderno from criteria_master cm inner join chapter_master chm on chm.chapter_id=cm.chapter_id  where subject_Id=" + subjectid + " and cm.status=@Status group by chm.chapter_id,chm.chapter_description,chm.orderno order by chm.orderno");
+                comd.Parameters.AddWithValue("@Status", (object)Status ?? "");
 
                 conn.Open();
 
@@ -187,6 +188,7 @@ namespace FenviTo
                 String Qids = "";
                 String crids = "";
                 var qids = QGenerator(InsertRecord.blueprint);
+                if (qids.Count == 0) return 3;
                 foreach (var item in qids)
                 {
                     crids += item.Criteria_Id + ",";
@@ -217,6 +219,7 @@ namespace FenviTo
             {
                 List<practice_questions> qlist = getALLQsIds(item.Criteria_Id, item.priority_id, item.qtype_id);
                 int count = qlist.Count();
+                if (count == 0) continue;
                 int itemCount = 0;
                 for (int k = 1; k <= item.req; k++)
                 {

@@ -18,13 +18,13 @@ namespace FenviTo
             {
                 DataTable aTable = new DataTable();
                 SqlDataAdapter adptr = new SqlDataAdapter();
-                examFrom = examFrom.AddDays(-1);
+                examFrom = examFrom.Date;
                 examTo = examTo.AddDays(1);
 
                 //Fill the DataSet
                 SqlCommand cmd = new SqlCommand("select em.exam_id,er.QId,er.ans_given,eq.answer,em.exam_name,em.exam_date "
                     + " from ((e_exam_master em inner join exam_result er on er.exam_id=em.exam_id) inner join e_Questions eq on eq.Question_ID=er.QId)"
-                    + " where em.exam_type='S' and er.Reg_no=" + studentID + " and em.exam_date >= '" + examFrom.ToString("yyyy/MM/dd") + "' and em.exam_date <= '"
+                    + " where em.exam_type='S' and er.Reg_no=" + studentID + " and em.exam_date >= '" + examFrom.ToString("yyyy/MM/dd") + "' and em.exam_date < '"
                     + examTo.ToString("yyyy/MM/dd") + "' order by em.exam_date desc");
                 aConnection.Open();
                 cmd.Connection = aConnection;
@@ -439,11 +439,14 @@ namespace FenviTo
             SqlConnection aConnection = new SqlConnection();
             SqlCommand cmd = new SqlCommand("Select OrgId from orgnization_master Where SubDomain like '%' + @SubDomain + '%'");
             cmd.Parameters.AddWithValue("@SubDomain", (object)SubDomain ?? string.Empty);
-            aConnection = Database.ConnectionClass.GetSchoolConnection();
-            aConnection.Open();
-            cmd.Connection = aConnection;
-            object Res = cmd.ExecuteScalar();
-            aConnection.Close();
+            object Res;
+            using (aConnection = Database.ConnectionClass.GetSchoolConnection())
+            {
+                aConnection.Open();
+                cmd.Connection = aConnection;
+                Res = cmd.ExecuteScalar();
+                aConnection.Close();
+            }
             if (Res is System.DBNull)
                 return 0;
             else if (Res == null)

@@ -281,11 +281,8 @@ namespace FenviTo
                         int returnValueSection = Convert.ToInt32(cmd.Parameters["@Return"].Value);
                         if (returnValueSection > 0)
                         {
-
-                            // A failure inside one section is caught here, so the remaining
-                            // sections are still processed. The method then returns the master's
-                            // result regardless.
-                            try
+                            // A failure inside a section is not caught, so the call fails rather
+                            // than report success with the section's questions missing.
                             {
                                 // Only questions whose section_id matches this section's
                                 // section_Id belong to it. Questions with no matching section are
@@ -372,10 +369,6 @@ namespace FenviTo
                                         }
                                     }
                                 }
-                            }
-                            catch(Exception exc)
-                            {
-                                File.WriteAllText("C:\\Development\\qs_save_error1.txt", exc.Message);
                             }
                         }
                     }

@@ -147,7 +147,7 @@ namespace FenviTo
 
         private int[] GetRandomNos(int NoofQuestions, int SelQuestions)
         {
-            Random rnd = new Random(DateTime.Now.Millisecond);
+            Random rnd = new Random(Guid.NewGuid().GetHashCode());
             int[] returnNos = new int[SelQuestions];
             int returnFilter = 0, readNumberVal;
             while (returnFilter != returnNos.Length)
@@ -299,13 +299,14 @@ namespace FenviTo
             {
                 DataTable Dt = new DataTable();
                 SqlDataAdapter adapt = new SqlDataAdapter();
-                String whereCond = "";
+                String whereCond = " and s.exam_id in (select exam_id from e_exam_master where OrgId=@OrgId)";
                 SqlCommand sqlComm = new SqlCommand("select s.eps_id, s.exam_id, s.section_id, s.hierarchy_id, s.level1_id, s.level2_id, s.level3_id, s.level4_id, s.level5_id, s.level6_id, s.qtype_id, s.priority_id, s.no_q, " +
                     "h.HC_Name, l1.Item_Name as Level1, l2.Item_Name as Level2, l3.Item_Name as Level3, l4.Item_Name as Level4, l5.Item_Name as Level5, l6.Item_Name as Level6, s.hierarchy_id, s.level1_id, s.level2_id, s.level3_id, s.level4_id, s.level5_id, s.level6_id, "+
                     "q.qtype_description, p.priority_description from (((((((((" +
                     "e_exam_paper_sections s left join e_HierarchyCategory h ON s.hierarchy_id=h.HierarchyCategory) left join e_HierarchyItems l1 ON s.level1_id=l1.Item_ID) left join e_HierarchyItems l2 ON s.level2_id=l2.Item_ID) left join e_HierarchyItems l3 ON s.level3_id=l3.Item_ID) left join e_HierarchyItems l4 ON s.level4_id=l4.Item_ID) left join e_HierarchyItems l5 ON s.level5_id=l5.Item_ID) left join e_HierarchyItems l6 ON s.level6_id=l6.Item_ID) " +
                     "left join questionType q ON q.qtype_id=s.qtype_id) left join priority_master p ON p.priority_id=s.priority_id) where s.exam_id=" +
                     ExamId + whereCond + " order by s.exam_id", conn);
+                sqlComm.Parameters.AddWithValue("@OrgId", OrgId);
                 conn.Open();
                 sqlComm.Connection = conn;
                 adapt.SelectCommand = sqlComm;

@@ -26,7 +26,9 @@ namespace FenviTo
                 SqlCmd = new SqlCommand("select s.epse_id, s.eps_id, s.Question_ID, s.set_no, q.question, q.choice_one, q.choice_two, q.choice_three,"
                     + " q.choice_four, q.choice_five, q.choice_six, q.answer, ps.section_id"
                     + " from ((e_exam_paper_section_questions s left join e_Questions q ON s.Question_ID=q.Question_ID)"
-                    + " left join e_exam_paper_sections ps ON s.eps_id=ps.eps_id) where ps.exam_id=" + ExamId + " order by s.epse_id");
+                    + " left join e_exam_paper_sections ps ON s.eps_id=ps.eps_id) where ps.exam_id=" + ExamId
+                    + " and ps.exam_id in (select exam_id from e_exam_master where OrgId=@OrgId) order by s.epse_id");
+                SqlCmd.Parameters.AddWithValue("@OrgId", OrgId);
                 SqlCon.Open();
                 SqlCmd.Connection = SqlCon;
 
@@ -70,7 +72,8 @@ namespace FenviTo
                     SqlCmd = new SqlCommand("select s.epse_id, s.eps_id, s.Question_ID, s.set_no, q.question, pq.choice_1, pq.choice_2, pq.choice_3,"
                         + " pq.choice_4, pq.choice_5, pq.choice_6, pq.answer, ps.section_id, qt.isMCQ"
                         + " from ((((e_exam_paper_section_questions s left join e_Questions q ON s.Question_ID=q.Question_ID)"
-                        + " left join e_exam_paper_sections ps ON s.eps_id=ps.eps_id) left join e_exam_set_paper_questions pq ON pq.epse_id=s.epse_id) left join questionType qt ON q.qtype_id=qt.qtype_id) where ps.exam_id=" + ExamId + " and pq.paper_no=" + PaperNo + " and pq.set_no=" + SetNo + " and pq.paper_type='M' order by pq.paper_id");
+                        + " left join e_exam_paper_sections ps ON s.eps_id=ps.eps_id) left join e_exam_set_paper_questions pq ON pq.epse_id=s.epse_id) left join questionType qt ON q.qtype_id=qt.qtype_id) where ps.exam_id=" + ExamId + " and pq.paper_no=" + PaperNo + " and pq.set_no=" + SetNo + " and pq.paper_type='M'"
+                        + " and ps.exam_id in (select exam_id from e_exam_master where OrgId=@OrgId) order by pq.paper_id");
                 }
                 else
                 {
@@ -78,8 +81,10 @@ namespace FenviTo
                         + " pq.choice_4, pq.choice_5, pq.choice_6, pq.answer, ps.section_id, qt.isMCQ"
                         + " from (((e_exam_paper_sections ps left join e_exam_set_paper_questions pq ON pq.epse_id=ps.eps_id)"
                          + " left join e_Questions q ON pq.Question_ID=q.Question_ID) left join questionType qt ON q.qtype_id=qt.qtype_id) where ps.exam_id="
-                        + ExamId + " and pq.paper_no=" + PaperNo + " and pq.set_no=" + SetNo + " and pq.paper_type='A' order by pq.paper_id");
+                        + ExamId + " and pq.paper_no=" + PaperNo + " and pq.set_no=" + SetNo + " and pq.paper_type='A'"
+                        + " and ps.exam_id in (select exam_id from e_exam_master where OrgId=@OrgId) order by pq.paper_id");
                 }
+                SqlCmd.Parameters.AddWithValue("@OrgId", OrgId);
                 SqlCon.Open();
                 SqlCmd.Connection = SqlCon;
 

@@ -44,6 +44,7 @@ namespace FenviTo
                     ad.SelectCommand = cmd;
                     ad.Fill(dt);
                     bool b = false;
+                    int entryStart = q.Count;
                     foreach (DataRow dr in dt.Rows)
                     {
                         bool isPriIDRepeat = false;
@@ -132,13 +133,10 @@ namespace FenviTo
                                 q.Add(eq);
                             }
 
-                            // Stops filling this blueprint entry once the count of picked
-                            // questions with this entry's priority_id reaches No_of_Qs. The count
-                            // covers every question already in q with that priority, including
-                            // ones picked for earlier entries that share the priority. For
-                            // example, two entries with priority 2 and No_of_Qs 3 each stop the
-                            // second entry as soon as the total for priority 2 reaches 3.
-                            if (q != null && qf.No_of_Qs == (q.Where(f => f.priority_id == qf.priority_id)).ToList().Count)
+                            // Stops filling this blueprint entry once the questions picked for
+                            // it (those added to q since entryStart) reach No_of_Qs. Entries
+                            // that share a priority each get their own count.
+                            if (q != null && qf.No_of_Qs == q.Count - entryStart)
                             {
                                 b = true;
                                 break;
@@ -147,13 +145,14 @@ namespace FenviTo
                         }
                     }
                     // Runs only when the filtered pass did not reach No_of_Qs. It walks the same
-                    // rows again and adds them without the repeat or group checks, so a question
-                    // already chosen can appear twice in the returned list. It stops as soon as
-                    // the priority count reaches No_of_Qs.
+                    // rows again and adds those not chosen yet without the group check. It stops
+                    // as soon as this entry's count reaches No_of_Qs.
                     if (!b)
                     {
                         foreach (DataRow dr in dt.Rows)
                         {
+                            if ((q.Where(f => f.Question_ID == Convert.ToInt32(dr["Question_ID"])).ToList()).Count > 0)
+                                continue;
                             e_Questions eq = new e_Questions();
                             eq.Question_ID = Convert.ToInt32(dr["Question_ID"]);
                             eq.Criteria_Id = Convert.ToInt32(dr["Criteria_Id"]);
@@ -168,9 +167,9 @@ namespace FenviTo
                             eq.choice_five = Convert.ToString(dr["choice_five"]);
                             eq.choice_six = Convert.ToString(dr["choice_six"]);
                             eq.answer = Convert.ToString(dr["answer"]);
-                            
+                            eq.qtype_id = Convert.ToInt32(dr["qtype_id"]);
                             q.Add(eq);
-                            if (q != null && qf.No_of_Qs == (q.Where(f => f.priority_id == qf.priority_id)).ToList().Count)
+                            if (q != null && qf.No_of_Qs == q.Count - entryStart)
                             {
                                 b = true;
                                 break;
@@ -344,9 +343,7 @@ namespace FenviTo
                     if (qf.priority_id == 0) //if there is no priority take random mcq questions; thie  arise for weak chater selftest
                     {
                         // A priority_id of 0 removes the priority filter, so any MCQ under the
-                        // criteria can be drawn. The stop check below then counts picked questions
-                        // whose priority_id is 0. Those may be few or none, so No_of_Qs may never
-                        // be reached and the fallback pass then runs.
+                        // criteria can be drawn.
                         cmd = new SqlCommand("SELECT TOP " + qf.TotalnoQs + " eh.Question_ID,eh.Criteria_Id,eh.priority_id,eh.Group_id,eq.Reference_id, " +
                                                                       "eq.question,eq.choice_one,eq.choice_two,eq.choice_three,eq.choice_four,eq.choice_five,eq.choice_six,eq.answer " +
                                                                       "FROM e_Questions_Hierarchywise eh inner join e_Questions eq on eq.Question_ID=eh.Question_ID " +
@@ -369,6 +366,7 @@ namespace FenviTo
                     ad.SelectCommand = cmd;
                     ad.Fill(dt);
                     bool b = false;
+                    int entryStart = q.Count;
                     foreach (DataRow dr in dt.Rows)
                     {
                         bool isPriIDRepeat = false;
@@ -457,7 +455,7 @@ namespace FenviTo
                                 q.Add(eq);
                             }
 
-                            if (q != null && qf.No_of_Qs == (q.Where(f => f.priority_id == qf.priority_id)).ToList().Count)
+                            if (q != null && qf.No_of_Qs == q.Count - entryStart)
                             {
                                 b = true;
                                 break;
@@ -465,12 +463,14 @@ namespace FenviTo
 
                         }
                     }
-                    // The fallback adds unfiltered rows, which may include repeats, same-group
+                    // The fallback adds the rows not chosen yet, which may include same-group
                     // questions and questions already answered correctly.
                     if (!b)
                     {
                         foreach (DataRow dr in dt.Rows)
                         {
+                            if ((q.Where(f => f.Question_ID == Convert.ToInt32(dr["Question_ID"])).ToList()).Count > 0)
+                                continue;
                             e_Questions eq = new e_Questions();
                             eq.Question_ID = Convert.ToInt32(dr["Question_ID"]);
                             eq.Criteria_Id = Convert.ToInt32(dr["Criteria_Id"]);
@@ -486,7 +486,7 @@ namespace FenviTo
                             eq.answer = Convert.ToString(dr["answer"]);
 
                             q.Add(eq);
-                            if (q != null && qf.No_of_Qs == (q.Where(f => f.priority_id == qf.priority_id)).ToList().Count)
+                            if (q != null && qf.No_of_Qs == q.Count - entryStart)
                             {
                                 b = true;
                                 break;

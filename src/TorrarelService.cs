@@ -142,13 +142,13 @@ namespace FenviTo
                         _pq = new practice_questions()
                         {
                             QId = (int)dr["QId"],
-                            question = (string)dr["question"],
-                            choice_one = (string)dr["choice_one"],
-                            choice_two = (string)dr["choice_two"],
-                            choice_three = (string)dr["choice_three"],
-                            choice_four = (string)dr["choice_four"],
-                            answer = (string)dr["answer"],
-                            answer_explanation = (string)dr["answer_explanation"],
+                            question = dr["question"] as string,
+                            choice_one = dr["choice_one"] as string,
+                            choice_two = dr["choice_two"] as string,
+                            choice_three = dr["choice_three"] as string,
+                            choice_four = dr["choice_four"] as string,
+                            answer = dr["answer"] as string,
+                            answer_explanation = dr["answer_explanation"] as string,
                             priority_id = (int)dr["priority_id"],
                             qtype_id = (int)dr["qtype_id"]
 
@@ -394,7 +394,7 @@ namespace FenviTo
                               exam_name = row.Field<string>("exam_name"),
                               exam_date = row.Field<DateTime>("exam_date"),
                               duration_min = row.Field<int>("duration_min"),
-                              start_time = row.Field<DateTime>("start_time"),
+                              start_time = row.IsNull("start_time") ? DateTime.MinValue : row.Field<DateTime>("start_time"),
                               IsExactTime = row.Field<string>("IsExactTime"),
                               category_id = row.Field<int>("category_id"),
                               class_Id = row.Field<int>("class_Id"),

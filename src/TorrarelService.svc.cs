@@ -126,9 +126,9 @@ namespace FenviTo
                         dr.Read();
                         rtnrec = new category_master()
                         {
-
+                            category_id = (int)dr["category_id"],
                             cat_description = (string)dr["cat_description"],
-                          
+                            orderno = (int)dr["orderno"],
                             status = (string)dr["status"]
 
                         };

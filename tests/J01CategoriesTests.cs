@@ -20,7 +20,7 @@ namespace Tests
             int science = list[0].I("category_id");
 
             var one = Soap.Call("getCategory", ("category_id", science), ("orgid", org));
-            Assert.Equal(("Science", "Y"), (one.V("cat_description"), one.V("status")));
+            Assert.Equal(("Science", "Y", science, 1), (one.V("cat_description"), one.V("status"), one.I("category_id"), one.I("orderno")));
 
             Assert.Equal(1, Soap.Call("Update_Category", ("InsertRecord", Category(science, "Physics", org, 1))).Int());
             Assert.Equal("Physics", Soap.Call("getCategory", ("category_id", science), ("orgid", org)).V("cat_description"));

@@ -7,7 +7,7 @@ namespace Tests
     public class J12RegistrationTests
     {
         static object Student(int org, string name, int reg = 0) => new { Firstname = name, OrgId = org, Reg_no = reg,
-            category_id = org, class_Id = org, reg_date = new DateTime(2024, 6, 1), status = "Y", username = name.ToLower() };
+            category_id = org, class_Id = org, password = "pw" + reg, reg_date = new DateTime(2024, 6, 1), status = "Y", username = name.ToLower() };
 
         /// <summary>Registers a student of the org's category and course; returns the Reg_no.</summary>
         internal static int Register(int org, string name)
@@ -23,7 +23,9 @@ namespace Tests
             var one = Soap.Call("getRegistration", ("Regno", reg));
             Assert.Equal(("anu", "", org, "2024-06-01T00:00:00"), (one.V("username"), one.V("email"), one.I("class_Id"), one.V("reg_date")));
             Assert.Equal(1, Soap.Call("Update_Registration", ("InsertRecord", Student(org, "Anita", reg))).Int());
-            Assert.Equal("anita", Soap.Call("getRegistrationDetails", ("OrgId", org)).Items().Single().V("username"));
+            var listed = Soap.Call("getRegistrationDetails", ("OrgId", org)).Items().Single();
+            // the organisation's list leaves the password out; the student's own record keeps it
+            Assert.Equal(("anita", null, "pw" + reg), (listed.V("username"), listed.V("password"), Soap.Call("getRegistration", ("Regno", reg)).V("password")));
         }
     }
 }

@@ -68,6 +68,9 @@ namespace Tests
                 .Items().Select(x => x.I("Question_ID")).OrderBy(x => x).ToArray();
             Assert.Equal(new[] { q[0], q[1] }, Multi(0));
             Assert.Equal(new[] { q[1] }, Multi(y2));
+            // with no level above zero there is no criteria to look up
+            Assert.Empty(Soap.Call("getMultiCriteriaQuestions", ("criteriano", 0), ("level1_id", 0), ("level2_id", 0), ("level3_id", 0),
+                ("level4_id", 0), ("level5_id", 0), ("level6_id", 0), ("qtype_id", 0), ("priority_id", 0)).Items());
         }
 
         [Fact]

@@ -108,5 +108,25 @@ namespace Tests
             int exam = Soap.Call("Insert_e_Exam_Master_for_Auto_Questionpaper", ("InsertRecord", Papers.Exam(b.Org, null, 0, 0)), ("bluePrint", blueprint), ("OrgId", b.Org)).Int();
             Assert.Equal(exam, Soap.Call("get_e_ExamMaster", ("OrgId", b.Org), ("examtype", "O")).Items().Single().I("exam_id"));
         }
+
+        [Fact]
+        public void PreparationTakesEachEntrysCountAndAGroupsSecondQuestionOnlyWhenShort()
+        {
+            var b = Papers.Bank(3);
+            int criteria = Soap.Call("getCriteriaQs", ("l1", b.Course), ("l2", 0), ("l3", 0), ("l4", 0), ("l5", 0), ("l6", 0), ("orgId", b.Org)).Int();
+            int group = (int)Soap.Sql("torrarel_questions", "insert into grouping_types (Group_description, OrgId) values ('Pair', $1) returning Group_id", b.Org);
+            Soap.Call("Insert_Questions_Hierarchywise_PriorityUpdate", ("InsertRecord", new { Group_ids = $"{group},{group}", HNo1_Item_ID = b.Course, OrgId = b.Org,
+                Question_IDs = $"{b.Qs[0]},{b.Qs[1]}", priority_ids = "0,0" }));
+            object Entry(int n) => new { __type = "QsFrom", No_of_Qs = n, TotalnoQs = 10, criteriaID = criteria, priority_id = 0, qtype_id = b.QType };
+            System.Xml.Linq.XElement[] Prepare(params object[] entries) => Soap.Call("get_e_QPPreparationAutoQuestions", ("bluePrint", entries), ("OrgId", b.Org)).Items();
+
+            // two entries of one question with the same priority: two questions
+            var two = Prepare(Entry(1), Entry(1)).Select(q => q.I("Question_ID")).ToArray();
+            Assert.Equal((2, 2), (two.Length, two.Distinct().Count()));
+            // three of three: the pair's second question comes once, from the second pass, with its type
+            var all = Prepare(Entry(3));
+            Assert.Equal(b.Qs.Order(), all.Select(q => q.I("Question_ID")).Order());
+            Assert.All(all, q => Assert.Equal(b.QType, q.I("qtype_id")));
+        }
     }
 }

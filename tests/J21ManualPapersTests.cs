@@ -31,6 +31,11 @@ namespace Tests
         {
             var (org, exam, q) = NewPaper();
             AllSetsHold(org, exam, (q[0], 1), (q[1], 1), (q[2], 2));
+            // another organisation does not see the paper
+            int other = Soap.NewOrg();
+            Assert.Empty(Soap.Call("get_e_Exam_Sections", ("OrgId", other), ("ExamId", exam)).Items());
+            Assert.Empty(Soap.Call("get_e_Exam_Section_Questions", ("OrgId", other), ("ExamId", exam)).Items());
+            Assert.Empty(Papers.Set(other, exam, 1, 1, "M"));
             var chosen = Soap.Call("get_e_Exam_Section_Questions", ("OrgId", org), ("ExamId", exam)).Items();
             Assert.Equal(new[] { (q[0], 1, "Q1"), (q[1], 1, "Q2"), (q[2], 2, "Q3") }, chosen.Select(c => (c.I("Question_ID"), c.I("section_Id"), c.V("question"))));
 

@@ -45,7 +45,7 @@ namespace Tests
             Assert.Equal("Present", Attended());
 
             var review = Soap.Call("get_e_ExamPaper", ("examid", exam), ("studentID", student), ("orgid", b.Org), ("isReview", true)).Items();
-            Assert.Equal(new[] { ("B", "why3"), ("B", "why1"), ("B", "why2") }, review.Select(q => (q.V("answer"), q.V("answer_explanation"))));
+            Assert.Equal(new[] { ("B", "why3", "B"), ("B", "why1", "A"), ("B", "why2", "") }, review.Select(q => (q.V("answer"), q.V("answer_explanation"), q.V("answergiven"))));
         }
     }
 }

@@ -33,6 +33,17 @@ namespace Tests
         }
 
         [Fact]
+        public void WeakChapterSelfTestTakesItsCountOnceWhateverTheQuestionsPriority()
+        {
+            var b = Online.Bank(3);
+            int criteria = Soap.Call("getCriteriaQs", ("l1", b.Course), ("l2", 0), ("l3", 0), ("l4", 0), ("l5", 0), ("l6", 0), ("orgId", b.Org)).Int();
+            Soap.Call("Insert_Questions_Hierarchywise_PriorityUpdate", ("InsertRecord", new { Group_ids = "0,0,0", HNo1_Item_ID = b.Course, OrgId = b.Org,
+                Question_IDs = string.Join(",", b.Qs), priority_ids = "4,4,4" }));
+            var drawn = Prepare(b.Org, b.Org, criteria, 2).Items().Select(q => q.I("Question_ID")).ToArray();
+            Assert.Equal((2, 2), (drawn.Length, drawn.Distinct().Count()));
+        }
+
+        [Fact]
         public void SelfTestIsNullWithoutAnMcqType()
         {
             int org = Soap.NewOrg();
