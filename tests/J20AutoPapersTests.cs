@@ -63,7 +63,8 @@ namespace Tests
                 ("PaperSections", new[] { Papers.Section(7, 3, course: b.Course) })).Int());
             var e = Papers.List(b.Org, "A").Single();
             int exam = e.I("exam_id");
-            Assert.Equal(("Courses --> B.Sc", 2), (e.V("coursename"), e.I("no_of_sets")));
+            // a date without a start time keeps its date, here and below
+            Assert.Equal(("Courses --> B.Sc", 2, "01/03/2030"), (e.V("coursename"), e.I("no_of_sets"), e.V("string_exam_date")));
             var section = Soap.Call("get_e_Exam_Sections", ("OrgId", b.Org), ("ExamId", exam)).Items().Single();
             Assert.Equal((7, 3), (section.I("section_Id"), section.I("no_q")));
             void EachPaperHolds(int noQ)
@@ -83,7 +84,8 @@ namespace Tests
             Assert.Equal(1, Soap.Call("Modify_Question_Paper_Auto", ("ModifyRecord", Papers.Exam(b.Org, "A", 2, 2, exam, "Unit 2", b.Hc, b.Course)),
                 ("PaperSections", new[] { Papers.Section(7, 2, section.I("eps_id"), b.Course) })).Int());
             EachPaperHolds(2);
-            Assert.Equal("Unit 2", Soap.Call("get_e_ExamMaster", ("OrgId", b.Org), ("examtype", "O")).Items().Single().V("exam_name"));
+            var modified = Soap.Call("get_e_ExamMaster", ("OrgId", b.Org), ("examtype", "O")).Items().Single();
+            Assert.Equal(("Unit 2", "01/03/2030"), (modified.V("exam_name"), modified.V("string_exam_date")));
         }
 
         [Fact]
@@ -106,7 +108,8 @@ namespace Tests
             Assert.Equal((b.Ref, "Read this"), (onPassage.I("Reference_id"), onPassage.V("reference_description")));
 
             int exam = Soap.Call("Insert_e_Exam_Master_for_Auto_Questionpaper", ("InsertRecord", Papers.Exam(b.Org, null, 0, 0)), ("bluePrint", blueprint), ("OrgId", b.Org)).Int();
-            Assert.Equal(exam, Soap.Call("get_e_ExamMaster", ("OrgId", b.Org), ("examtype", "O")).Items().Single().I("exam_id"));
+            var stored = Soap.Call("get_e_ExamMaster", ("OrgId", b.Org), ("examtype", "O")).Items().Single();
+            Assert.Equal((exam, "01/03/2030"), (stored.I("exam_id"), stored.V("string_exam_date")));
         }
 
         [Fact]

@@ -31,6 +31,9 @@ namespace Tests
         {
             var (org, exam, q) = NewPaper();
             AllSetsHold(org, exam, (q[0], 1), (q[1], 1), (q[2], 2));
+            // the date, without a start time, is kept by the insert and the modify
+            string Date() => Papers.List(org, "M").Single().V("string_exam_date");
+            Assert.Equal("01/03/2030", Date());
             // another organisation does not see the paper
             int other = Soap.NewOrg();
             Assert.Empty(Soap.Call("get_e_Exam_Sections", ("OrgId", other), ("ExamId", exam)).Items());
@@ -45,6 +48,7 @@ namespace Tests
                 ("PaperSections", sections.Select(s => Papers.Section(s.I("section_Id"), 2, s.I("eps_id"))).ToArray()),
                 ("PaperQuestions", chosen.Select(c => Question(c.I("Question_ID"), c.I("section_Id"), c.I("epse_id"))).Append(Question(q[3], 2)).ToArray())).Int());
             AllSetsHold(org, exam, (q[0], 1), (q[1], 1), (q[2], 2), (q[3], 2));
+            Assert.Equal("01/03/2030", Date());
             Assert.Equal(new[] { 2, 2 }, Soap.Call("get_e_Exam_Sections", ("OrgId", org), ("ExamId", exam)).Items().Select(s => s.I("no_q")));
 
             Assert.Equal(1, Soap.Call("Delete_e_Exam_Paper_Section_Question", ("epse_id", chosen[1].I("epse_id"))).Int());

@@ -26,6 +26,7 @@ namespace Tests
                 e.V("string_exam_date"), e.V("string_start_time"), e.V("duration_min"), e.V("negative_marks"), e.V("exam_for_courseId")));
             Assert.Equal(1, Soap.Call("Modify_e_Exam_Master", ("InsertRecord", Exam(org, exam, "Monthly", "5"))).Int());
             Assert.Equal(new[] { (exam, "Monthly") }, Exams(org));
+            Assert.Equal("02/05/2030", Soap.Call("get_e_ExamMaster", ("OrgId", org), ("examtype", "O")).Items().Single().V("string_exam_date"));
             Assert.Equal(1, Soap.Call("Delete_e_Exam_Master", ("exam_id", exam)).Int());
             Assert.Empty(Exams(org));
         }
@@ -36,7 +37,7 @@ namespace Tests
             var (org, exam, q) = J21ManualPapersTests.NewPaper();
             int copy = Soap.Call("Save_As_e_Exam_Master", ("InsertRecord", Papers.Exam(org, "M", 2, 2, exam, "Copy"))).Int();
             Assert.Equal(new[] { (exam, "Unit"), (copy, "Copy") }, Exams(org));
-            Assert.Equal(("M", 2), Papers.List(org, "All", copy).Select(x => (x.V("paper_type"), x.I("no_of_papers"))).Single());
+            Assert.Equal(("M", 2, "01/03/2030"), Papers.List(org, "All", copy).Select(x => (x.V("paper_type"), x.I("no_of_papers"), x.V("string_exam_date"))).Single());
             for (int p = 1; p <= 2; p++)
                 for (int s = 1; s <= 2; s++)
                     Assert.Equal(Papers.Set(org, exam, p, s, "M"), Papers.Set(org, copy, p, s, "M"));

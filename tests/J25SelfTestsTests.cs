@@ -21,11 +21,12 @@ namespace Tests
 
             // Q1 and Q3 right, Q2 wrong
             string answers = string.Join(",", drawn.Select(q => q.V("question") == "Q2" ? "A" : q.V("answer")));
-            int exam = Soap.Call("Insert_e_Self_Exam_Master", ("InsertRecord", new { OrgId = b.Org, ans_given = answers, exam_name = "Self test",
+            int exam = Soap.Call("Insert_e_Self_Exam_Master", ("InsertRecord", new { OrgId = b.Org, ans_given = answers, exam_date = DateTime.Today.AddDays(-1), exam_name = "Self test",
                 exam_type = "S", qids = string.Join(",", drawn.Select(q => q.I("Question_ID"))), status = "Y", student_id = student })).Int();
             Assert.True(exam > 0);
-            var listed = Soap.Call("get_e_SelfExamsReviewList", ("studentID", student), ("examFrom", DateTime.Today), ("examTo", DateTime.Today)).Items().Single();
-            Assert.Equal((exam, "Self test", "2/3", "67", DateTime.Today.ToString("dd/MM/yyyy")),
+            // dated the day before, without a start time
+            var listed = Soap.Call("get_e_SelfExamsReviewList", ("studentID", student), ("examFrom", DateTime.Today.AddDays(-1)), ("examTo", DateTime.Today)).Items().Single();
+            Assert.Equal((exam, "Self test", "2/3", "67", DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy")),
                 (listed.I("exam_id"), listed.V("exam_name"), listed.V("qContents"), listed.V("negative_marks"), listed.V("string_exam_date")));
             Assert.Empty(Soap.Call("get_e_SelfExamsReviewList", ("studentID", student), ("examFrom", new DateTime(2020, 1, 1)), ("examTo", new DateTime(2020, 2, 1))).Items());
 
