@@ -31,6 +31,10 @@ namespace Tests
             return (org, qtype, hc, course, qs, reference);
         }
 
+        /// <summary>The criteria of the bank's course (made on first use).</summary>
+        public static int Criteria(int org, int course) =>
+            Soap.Call("getCriteriaQs", ("l1", course), ("l2", 0), ("l3", 0), ("l4", 0), ("l5", 0), ("l6", 0), ("orgId", org)).Int();
+
         public static object Exam(int org, string type, int papers, int sets, int id = 0, string name = "Unit", int hc = 0, int course = 0) => new
         {
             OrgId = org, duration_min = (short)45, exam_date = new DateTime(2030, 3, 1), exam_id = id, exam_name = name, exam_type = "O",
@@ -100,7 +104,7 @@ namespace Tests
         public void PreparedQuestionOnAPassageCarriesItsDescription()
         {
             var b = Papers.Bank(2, "Read this");
-            int criteria = Soap.Call("getCriteriaQs", ("l1", b.Course), ("l2", 0), ("l3", 0), ("l4", 0), ("l5", 0), ("l6", 0), ("orgId", b.Org)).Int();
+            int criteria = Papers.Criteria(b.Org, b.Course);
             var blueprint = new[] { new { __type = "QsFrom", No_of_Qs = 2, TotalnoQs = 10, criteriaID = criteria, priority_id = 0, qtype_id = b.QType } };
             var qs = Soap.Call("get_e_QPPreparationAutoQuestions", ("bluePrint", blueprint), ("OrgId", b.Org)).Items();
             Assert.Equal(b.Qs.Order(), qs.Select(q => q.I("Question_ID")).Order());
@@ -116,7 +120,7 @@ namespace Tests
         public void PreparationTakesEachEntrysCountAndAGroupsSecondQuestionOnlyWhenShort()
         {
             var b = Papers.Bank(3);
-            int criteria = Soap.Call("getCriteriaQs", ("l1", b.Course), ("l2", 0), ("l3", 0), ("l4", 0), ("l5", 0), ("l6", 0), ("orgId", b.Org)).Int();
+            int criteria = Papers.Criteria(b.Org, b.Course);
             int group = (int)Soap.Sql("torrarel_questions", "insert into grouping_types (Group_description, OrgId) values ('Pair', $1) returning Group_id", b.Org);
             Soap.Call("Insert_Questions_Hierarchywise_PriorityUpdate", ("InsertRecord", new { Group_ids = $"{group},{group}", HNo1_Item_ID = b.Course, OrgId = b.Org,
                 Question_IDs = $"{b.Qs[0]},{b.Qs[1]}", priority_ids = "0,0" }));

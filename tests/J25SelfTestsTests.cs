@@ -14,7 +14,7 @@ namespace Tests
         {
             var b = Online.Bank(3);
             int student = b.Org;
-            int criteria = Soap.Call("getCriteriaQs", ("l1", b.Course), ("l2", 0), ("l3", 0), ("l4", 0), ("l5", 0), ("l6", 0), ("orgId", b.Org)).Int();
+            int criteria = Papers.Criteria(b.Org, b.Course);
             var drawn = Prepare(student, b.Org, criteria, 3).Items();
             Assert.Equal(b.Qs, drawn.Select(q => q.I("Question_ID")).OrderBy(q => q));
             Assert.Equal(new[] { 1, 2, 3 }, drawn.Select(q => q.I("sno")));
@@ -37,7 +37,7 @@ namespace Tests
         public void WeakChapterSelfTestTakesItsCountOnceWhateverTheQuestionsPriority()
         {
             var b = Online.Bank(3);
-            int criteria = Soap.Call("getCriteriaQs", ("l1", b.Course), ("l2", 0), ("l3", 0), ("l4", 0), ("l5", 0), ("l6", 0), ("orgId", b.Org)).Int();
+            int criteria = Papers.Criteria(b.Org, b.Course);
             Soap.Call("Insert_Questions_Hierarchywise_PriorityUpdate", ("InsertRecord", new { Group_ids = "0,0,0", HNo1_Item_ID = b.Course, OrgId = b.Org,
                 Question_IDs = string.Join(",", b.Qs), priority_ids = "4,4,4" }));
             var drawn = Prepare(b.Org, b.Org, criteria, 2).Items().Select(q => q.I("Question_ID")).ToArray();
