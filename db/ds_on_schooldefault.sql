@@ -1,7 +1,7 @@
 -- Schema of the DS_ON_SchoolDefault catalog on PostgreSQL (database ds_on_schooldefault), applied by
 -- scripts/start.sh; every statement may run again. Conventions as in torrarel_questions.sql.
 
--- J26 staff sign-in and privileges
+-- staff sign-in and privileges
 CREATE TABLE IF NOT EXISTS Users (
     User_Id serial PRIMARY KEY,
     Emp_Id int NOT NULL,
@@ -45,7 +45,7 @@ CREATE TABLE IF NOT EXISTS UserPrivileges (
     IsPrint varchar(1)
 );
 
--- J27 organisations (also read by generate_QuestionPaper)
+-- organisations (also read by generate_QuestionPaper)
 CREATE TABLE IF NOT EXISTS orgnization_master (
     OrgId int PRIMARY KEY,
     OrgCode varchar(50),
@@ -68,7 +68,7 @@ CREATE TABLE IF NOT EXISTS orgnization_master (
     status varchar(1) NOT NULL DEFAULT 'Y'
 );
 
--- J28 attendance device logs
+-- attendance device logs
 CREATE TABLE IF NOT EXISTS Attn_DeviceLogs (
     DeviceLogId int,
     DownloadDate timestamp,

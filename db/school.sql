@@ -1,7 +1,7 @@
 -- Schema that every school catalog (DS_ON_Schoolnn, DS_ON_Others) gets on PostgreSQL, applied by
 -- scripts/start.sh; every statement may run again. Conventions as in torrarel_questions.sql.
 
--- J28 attendance device logs (@LogDate comes as text 'yyyy/MM/dd HH:mm')
+-- attendance device logs (@LogDate comes as text 'yyyy/MM/dd HH:mm')
 CREATE TABLE IF NOT EXISTS Attn_DeviceLogs (
     DeviceLogId int,
     DownloadDate timestamp,

@@ -3,7 +3,7 @@
 -- parameters' names less @, all DEFAULT NULL; its result is the procedure's return value (1: success).
 -- Inside the functions a bare name is the parameter (#variable_conflict use_variable): columns are qualified.
 
--- J1 categories
+-- categories
 CREATE TABLE IF NOT EXISTS category_master (
     category_id serial PRIMARY KEY,
     cat_description varchar(200) NOT NULL,
@@ -36,7 +36,7 @@ BEGIN
     RETURN 1;
 END $$;
 
--- J2 classes (courses)
+-- classes (courses)
 CREATE TABLE IF NOT EXISTS class_master (
     class_Id serial PRIMARY KEY,
     class_description varchar(200) NOT NULL,
@@ -69,7 +69,7 @@ BEGIN
     RETURN 1;
 END $$;
 
--- J3 subjects
+-- subjects
 CREATE TABLE IF NOT EXISTS subject_master (
     subject_Id serial PRIMARY KEY,
     subject_description varchar(200) NOT NULL,
@@ -102,7 +102,7 @@ BEGIN
     RETURN 1;
 END $$;
 
--- J4 chapters (no subject_Id column: the J8 queries name criteria_master's subject_Id unqualified)
+-- chapters (no subject_Id column: the criteria queries name criteria_master's subject_Id unqualified)
 CREATE TABLE IF NOT EXISTS chapter_master (
     chapter_id serial PRIMARY KEY,
     chapter_description varchar(200) NOT NULL,
@@ -135,7 +135,7 @@ BEGIN
     RETURN 1;
 END $$;
 
--- J5 topics (no subject_Id column, as for chapters)
+-- topics (no subject_Id column, as for chapters)
 CREATE TABLE IF NOT EXISTS topic_master (
     topic_id serial PRIMARY KEY,
     topic_description varchar(200) NOT NULL,
@@ -168,7 +168,7 @@ BEGIN
     RETURN 1;
 END $$;
 
--- J6 priorities and groupings (grouping_types has no writer in the service)
+-- priorities and groupings (grouping_types has no writer in the service)
 CREATE TABLE IF NOT EXISTS priority_master (
     priority_id serial PRIMARY KEY,
     priority_description varchar(200) NOT NULL,
@@ -209,7 +209,7 @@ BEGIN
     RETURN 1;
 END $$;
 
--- J7 question types
+-- question types
 CREATE TABLE IF NOT EXISTS questionType (
     qtype_id serial PRIMARY KEY,
     qtype_description varchar(200) NOT NULL,
@@ -243,7 +243,7 @@ BEGIN
     RETURN 1;
 END $$;
 
--- J8 criteria (course structure: category, class, subject, chapter, topic); criteria_questions is filled by J9
+-- criteria (course structure: category, class, subject, chapter, topic); criteria_questions is filled by the practice question bank
 CREATE TABLE IF NOT EXISTS criteria_master (
     Criteria_Id serial PRIMARY KEY,
     category_id int NOT NULL,
@@ -324,7 +324,7 @@ BEGIN
     RETURN 1;
 END $$;
 
--- J14 video links
+-- video links
 CREATE TABLE IF NOT EXISTS video_links (
     id serial PRIMARY KEY,
     Criteria_Id int NOT NULL,
@@ -357,7 +357,7 @@ BEGIN
     RETURN 1;
 END $$;
 
--- J15 question titles and groups (e_question_Group_categories has no writer in the service; a title's
+-- question titles and groups (e_question_Group_categories has no writer in the service; a title's
 -- subject_Id holds its group's Qgroup_Id)
 CREATE TABLE IF NOT EXISTS e_question_Group_categories (
     Qgroup_Id serial PRIMARY KEY,
@@ -389,7 +389,7 @@ BEGIN
     ret := 1;
 END $$;
 
--- J9 practice question bank
+-- practice question bank
 CREATE TABLE IF NOT EXISTS practice_questions (
     QId serial PRIMARY KEY,
     question text NOT NULL DEFAULT '',
@@ -491,7 +491,7 @@ BEGIN
         practice_questions_criteria_of(OrgId, category_id, class_Id, subject_Id, chapter_id, topic_id));
 END $$;
 
--- J10 practice exams
+-- practice exams
 CREATE TABLE IF NOT EXISTS exam_master (
     exam_id serial PRIMARY KEY,
     exam_name text,
@@ -616,7 +616,7 @@ BEGIN
     RETURN 1;
 END $$;
 
--- J11 exam print layout
+-- exam print layout
 CREATE TABLE IF NOT EXISTS print_view (
     id serial PRIMARY KEY,
     exam_id int NOT NULL,
@@ -660,7 +660,7 @@ BEGIN
     RETURN 1;
 END $$;
 
--- J12 student registration
+-- student registration
 CREATE TABLE IF NOT EXISTS registration (
     Reg_no serial PRIMARY KEY,
     reg_date timestamp NOT NULL DEFAULT localtimestamp,
@@ -713,7 +713,7 @@ BEGIN
     RETURN 1;
 END $$;
 
--- J13 students sitting practice exams (exam_result: also J24, J25)
+-- students sitting practice exams (exam_result: also online exams and self tests)
 CREATE TABLE IF NOT EXISTS exam_result (
     id serial PRIMARY KEY,
     exam_id int NOT NULL,
@@ -739,7 +739,7 @@ BEGIN
     RETURN 1;
 END $$;
 
--- J16 question bank
+-- question bank
 CREATE TABLE IF NOT EXISTS e_Questions (
     Question_ID serial PRIMARY KEY,
     Title_ID int NOT NULL DEFAULT 0,
@@ -821,7 +821,7 @@ BEGIN
     RETURN 1;
 END $$;
 
--- J17 hierarchies
+-- hierarchies
 CREATE TABLE IF NOT EXISTS e_HierarchyCategory (
     HierarchyCategory serial PRIMARY KEY,
     HC_Name text,
@@ -890,7 +890,7 @@ BEGIN
     RETURN 1;
 END $$;
 
--- J18 placing questions in the hierarchy
+-- placing questions in the hierarchy
 CREATE TABLE IF NOT EXISTS e_Questions_Criteria (
     Criteria_Id serial PRIMARY KEY,
     HNo1_Item_ID int NOT NULL DEFAULT 0,
@@ -1007,7 +1007,7 @@ BEGIN
         Question_ID, priority_id, group_id);
 END $$;
 
--- J19 paper templates
+-- paper templates
 CREATE TABLE IF NOT EXISTS e_paper_templates (
     paper_Id serial PRIMARY KEY,
     paperTitle text,
@@ -1091,7 +1091,7 @@ BEGIN
     RETURN 1;
 END $$;
 
--- J20-J22 question papers and their records
+-- question papers and their records
 CREATE TABLE IF NOT EXISTS e_exam_master (
     exam_id serial PRIMARY KEY,
     exam_code int GENERATED ALWAYS AS (exam_id) STORED,
@@ -1425,7 +1425,7 @@ BEGIN
     RETURN 1;
 END $$;
 
--- J24 online exams for students: a student's sitting of an exam (end_time NULL while it is under way)
+-- online exams for students: a student's sitting of an exam (end_time NULL while it is under way)
 CREATE TABLE IF NOT EXISTS exam_result_main (
     id serial PRIMARY KEY,
     exam_id int NOT NULL,
@@ -1466,7 +1466,7 @@ BEGIN
     RETURN 1;
 END $$;
 
--- J25 self tests: the attempt as an e_exam_master row of type 'S' dated @presenttime when no date is given,
+-- self tests: the attempt as an e_exam_master row of type 'S' dated @presenttime when no date is given,
 -- with the answers of @questionids and @ans_givens as the student's results; returns the new exam id.
 CREATE OR REPLACE FUNCTION e_selfexam_Insert(exam_name text DEFAULT NULL, exam_date timestamp DEFAULT NULL,
     exam_date_type text DEFAULT NULL, start_time timestamp DEFAULT NULL, start_time_type text DEFAULT NULL,
@@ -1494,7 +1494,7 @@ BEGIN
     RETURN new_id;
 END $$;
 
--- J26 staff sign-in: userlogin (IsUserLogin), EmployeeMaster (getEmployeeMasterById)
+-- staff sign-in: userlogin (IsUserLogin), EmployeeMaster (getEmployeeMasterById)
 CREATE TABLE IF NOT EXISTS userlogin (
     Emp_ID int NOT NULL,
     username varchar(100),

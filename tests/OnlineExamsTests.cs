@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The J23-J25 bank: the papers' bank (Papers.Bank) with Q1 on the passage "Read this" and its question type flagged MCQ;
+    /// <summary>The bank of the document, online exam and self test tests: the papers' bank (Papers.Bank) with Q1 on the passage "Read this" and its question type flagged MCQ;
     /// the organisation's id is also the student id.</summary>
     static class Online
     {
@@ -16,7 +16,7 @@ namespace Tests
         }
     }
 
-    public class J24OnlineExamsTests
+    public class OnlineExamsTests
     {
         [Fact]
         public void StudentFindsTakesAnswersAndReviewsAnAssignedExam()

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class J14VideoLinksTests
+    public class VideoLinksTests
     {
         static object Link(int criteria, int id, string caption, short orderno) =>
             new { Criteria_Id = criteria, caption, id, orderno, status = "Y", url = "http://videos.example/" + caption };

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class J22PaperRecordsTests
+    public class PaperRecordsTests
     {
         static object Exam(int org, int id, string name, string students) => new
         {
@@ -34,7 +34,7 @@ namespace Tests
         [Fact]
         public void SaveAsCopiesAPaperThatOutlivesTheOriginal()
         {
-            var (org, exam, q) = J21ManualPapersTests.NewPaper();
+            var (org, exam, q) = ManualPapersTests.NewPaper();
             int copy = Soap.Call("Save_As_e_Exam_Master", ("InsertRecord", Papers.Exam(org, "M", 2, 2, exam, "Copy"))).Int();
             Assert.Equal(new[] { (exam, "Unit"), (copy, "Copy") }, Exams(org));
             Assert.Equal(("M", 2, "01/03/2030"), Papers.List(org, "All", copy).Select(x => (x.V("paper_type"), x.I("no_of_papers"), x.V("string_exam_date"))).Single());
@@ -45,7 +45,7 @@ namespace Tests
             Assert.Equal(1, Soap.Call("Delete_e_Exam_Master_New", ("exam_id", exam)).Int());
             Assert.Equal(new[] { copy }, Papers.List(org, "M").Select(x => x.I("exam_id")));
             Assert.Empty(Papers.Set(org, exam, 1, 1, "M"));
-            J21ManualPapersTests.AllSetsHold(org, copy, (q[0], 1), (q[1], 1), (q[2], 2));
+            ManualPapersTests.AllSetsHold(org, copy, (q[0], 1), (q[1], 1), (q[2], 2));
         }
     }
 }

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class J23QuestionPaperDocumentTests
+    public class QuestionPaperDocumentTests
     {
         static readonly HttpClient Http = new HttpClient();
 

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class J25SelfTestsTests
+    public class SelfTestsTests
     {
         static System.Xml.Linq.XElement Prepare(int student, int org, int criteria, int noQs) => Soap.Call("get_e_PrepareSelfTest", ("studentID", student),
             ("bluePrint", new[] { new { __type = "QsFrom", No_of_Qs = noQs, TotalnoQs = 10, criteriaID = criteria, priority_id = 0, qtype_id = 0 } }), ("OrgId", org));

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class J28AttendanceTests
+    public class AttendanceTests
     {
         static readonly DateTime Punch = new DateTime(2024, 3, 25, 14, 30, 5);
 

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class J19PaperTemplatesTests
+    public class PaperTemplatesTests
     {
         static object Section(int id, int parent, string title, int pk = 0) => new
         {

@@ -3,24 +3,24 @@ using Xunit;
 
 namespace Tests
 {
-    public class J18HierarchywiseQuestionsTests
+    public class HierarchywiseQuestionsTests
     {
         // An organisation with three title questions Q, priorities High/Low, a group and a course with two years.
         int org = Soap.NewOrg(), qtype, title, group, course, y1, y2;
         int[] q, p;
 
-        public J18HierarchywiseQuestionsTests()
+        public HierarchywiseQuestionsTests()
         {
-            (qtype, title) = J16QuestionBankTests.NewTitle(org);
-            foreach (var text in new[] { "First", "Second", "Third" }) J16QuestionBankTests.Put(0, org, (qtype, title), text);
+            (qtype, title) = QuestionBankTests.NewTitle(org);
+            foreach (var text in new[] { "First", "Second", "Third" }) QuestionBankTests.Put(0, org, (qtype, title), text);
             q = Soap.Call("getTitleQuestions", ("Title_Id", title)).Items().Select(x => x.I("Question_ID")).ToArray();
             foreach (var n in new[] { 1, 2 })
                 Soap.Call("Insert_priority", ("InsertRecord", new { OrgId = org, orderno = n, status = "Y", priority_description = n == 1 ? "High" : "Low" }));
             p = Soap.Call("getpriorityList", ("orgid", org)).Items().Select(x => x.I("priority_id")).ToArray();
             group = (int)Soap.Sql("torrarel_questions", "insert into grouping_types (Group_description, OrgId) values ('Pair', $1) returning Group_id", org);
-            int hc = J17HierarchiesTests.AddCategory(org).I("HierarchyCategory");
-            course = J17HierarchiesTests.AddItem(hc, 1, 0, "B.Sc");
-            (y1, y2) = (J17HierarchiesTests.AddItem(hc, 2, course, "Y1"), J17HierarchiesTests.AddItem(hc, 2, course, "Y2"));
+            int hc = HierarchiesTests.AddCategory(org).I("HierarchyCategory");
+            course = HierarchiesTests.AddItem(hc, 1, 0, "B.Sc");
+            (y1, y2) = (HierarchiesTests.AddItem(hc, 2, course, "Y1"), HierarchiesTests.AddItem(hc, 2, course, "Y2"));
         }
 
         void Do(string op, int year, string qids, string pids = null, string gids = null, int from = 0) =>

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class J16QuestionBankTests
+    public class QuestionBankTests
     {
         const string Db = "torrarel_questions";
 

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class J10PracticeExamsTests
+    public class PracticeExamsTests
     {
         internal static object Exam(Bank b, string type, string crits = null, string reqs = null, object blueprint = null) => new {
             IsExactDate = "N", IsExactTime = "N", OrgId = b.Org, Qseltype = "R", blueprint, category_id = b.Org, class_Id = b.Org,

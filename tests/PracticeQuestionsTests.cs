@@ -35,7 +35,7 @@ namespace Tests
         public int[] Ids(int crit) => Of(crit).Select(q => q.I("QId")).ToArray();
     }
 
-    public class J09PracticeQuestionsTests
+    public class PracticeQuestionsTests
     {
         [Fact]
         public void QuestionsAreAddedListedChangedMovedAndDeleted()

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class J21ManualPapersTests
+    public class ManualPapersTests
     {
         static object Question(int q, int section, int epse = 0) =>
             new { __type = "e_Questions", Question_ID = q, answer = "B", choice_one = "one", epse_id = epse, section_Id = section };

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Question papers' inputs and readings, shared by the J20-J22 tests.</summary>
+    /// <summary>Question papers' inputs and readings, shared by the tests of automatic and manual papers and their records.</summary>
     static class Papers
     {
         /// <summary>An organisation with a question type and n questions "Qi" (choices "onei", "twoi", answer "B", explanation "whyi"; Q1 on a
@@ -57,7 +57,7 @@ namespace Tests
         public static int ExamId(int org, string type) => List(org, type).Single().I("exam_id");
     }
 
-    public class J20AutoPapersTests
+    public class AutoPapersTests
     {
         [Fact]
         public void AutomaticPaperDrawsForEachPaperOneSetOfQuestionsInEveryOrder()

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class J01CategoriesTests
+    public class CategoriesTests
     {
         static object Category(int id, string description, int org, int orderno) =>
             new { OrgId = org, orderno, status = "Y", cat_description = description, category_id = id };

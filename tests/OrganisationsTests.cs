@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class J27OrganisationsTests
+    public class OrganisationsTests
     {
         [Fact]
         public void OrganisationIsFoundBySubDomainAndRead()

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class J13SittingExamsTests
+    public class SittingExamsTests
     {
         [Fact]
         public void StudentSitsAnExamAndReviewsTheCounts()
@@ -13,8 +13,8 @@ namespace Tests
             int[] q = b.Add(b.C1, "a", "b", "c");
             // exam_result also holds the online exams' answers, under ids of their own kind: this exam's id is kept clear of theirs
             Soap.Sql("torrarel_questions", "select setval('exam_master_exam_id_seq', greatest(nextval('exam_master_exam_id_seq'), 1000000))");
-            Assert.Equal(1, Soap.Call("Insert_Exam_Master", ("InsertRecord", J10PracticeExamsTests.Exam(b, "Weekly", b.C1.ToString(), "3"))).Int());
-            int reg = J12RegistrationTests.Register(b.Org, "Ravi");
+            Assert.Equal(1, Soap.Call("Insert_Exam_Master", ("InsertRecord", PracticeExamsTests.Exam(b, "Weekly", b.C1.ToString(), "3"))).Int());
+            int reg = RegistrationTests.Register(b.Org, "Ravi");
             var toWrite = Soap.Call("getExamListTobeWritten", ("studentid", reg), ("categoryid", b.Org), ("courseid", b.Org), ("testType", "Weekly"));
             int exam = toWrite.Items().Single().I("exam_id");
             Assert.Equal(q, Soap.Call("getExamsQuestionsOnly", ("examid", exam), ("status", "Y")).Items().Select(x => x.I("QId")).OrderBy(x => x));
@@ -39,10 +39,10 @@ namespace Tests
             int[] q = b.Add(b.C1, "a", "b", "c");
             Soap.Sql("torrarel_questions", "select setval('exam_master_exam_id_seq', greatest(nextval('exam_master_exam_id_seq'), 1000000))");
             (string, object)[] Of(int reg, string type) => new (string, object)[] { ("studentid", reg), ("categoryid", b.Org), ("courseid", b.Org), ("testType", type) };
-            int ravi = J12RegistrationTests.Register(b.Org, "Ravi"), mala = J12RegistrationTests.Register(b.Org, "Mala");
+            int ravi = RegistrationTests.Register(b.Org, "Ravi"), mala = RegistrationTests.Register(b.Org, "Mala");
             int Exam(string type)
             {
-                Soap.Call("Insert_Exam_Master", ("InsertRecord", J10PracticeExamsTests.Exam(b, type, b.C1.ToString(), "3")));
+                Soap.Call("Insert_Exam_Master", ("InsertRecord", PracticeExamsTests.Exam(b, type, b.C1.ToString(), "3")));
                 return Soap.Call("getExamListTobeWritten", Of(ravi, type)).Items().Single().I("exam_id");
             }
             int weekly = Exam("Weekly"), open = Exam("Open");

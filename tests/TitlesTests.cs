@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class J15TitlesTests
+    public class TitlesTests
     {
         static object Title(int org, int group, string title) =>
             new { DOC = new DateTime(2024, 5, 1, 10, 30, 0), OrgId = org, Title = title, Title_Id = 0, User_ID = 7, subject_Id = group };

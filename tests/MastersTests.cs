@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J2-J7 share one shape: add two, list them, get one, change it, delete it.</summary>
+    /// <summary>The masters from classes to question types share one shape: add two, list them, get one, change it, delete it.</summary>
     static class Masters
     {
         public static int Crud(string insert, string noun, string idParam, string id, Func<int, string, int, int, object> record)
@@ -37,35 +37,35 @@ namespace Tests
         }
     }
 
-    public class J02ClassesTests
+    public class ClassesTests
     {
         [Fact]
         public void ClassesAreAddedListedChangedAndDeleted() => Masters.Crud("Class", "Class", "clss_id", "class_Id",
             (id, d, org, n) => new { OrgId = org, orderno = n, status = "Y", class_Id = id, class_description = d });
     }
 
-    public class J03SubjectsTests
+    public class SubjectsTests
     {
         [Fact]
         public void SubjectsAreAddedListedChangedAndDeleted() => Masters.Crud("subject", "subject", "subject_id", "subject_Id",
             (id, d, org, n) => new { OrgId = org, orderno = n, status = "Y", subject_Id = id, subject_description = d });
     }
 
-    public class J04ChaptersTests
+    public class ChaptersTests
     {
         [Fact]
         public void ChaptersAreAddedListedChangedAndDeleted() => Masters.Crud("Chapter", "chapter", "chapter_id", "chapter_id",
             (id, d, org, n) => new { OrgId = org, orderno = n, status = "Y", chapter_description = d, chapter_id = id });
     }
 
-    public class J05TopicsTests
+    public class TopicsTests
     {
         [Fact]
         public void TopicsAreAddedListedChangedAndDeleted() => Masters.Crud("topic", "topic", "topic_id", "topic_id",
             (id, d, org, n) => new { OrgId = org, orderno = n, status = "Y", topic_description = d, topic_id = id });
     }
 
-    public class J06PrioritiesTests
+    public class PrioritiesTests
     {
         [Fact]
         public void PrioritiesAreAddedListedChangedAndDeletedAndGroupingsListed()
@@ -77,14 +77,14 @@ namespace Tests
         }
     }
 
-    public class J07QuestionTypesTests
+    public class QuestionTypesTests
     {
         [Fact]
         public void QuestionTypesAreAddedListedChangedAndDeleted() => Masters.Crud("questionType", "questionType", "questionType_id", "qtype_id",
             (id, d, org, n) => new { OrgId = org, orderno = n, status = "Y", qtype_description = d, qtype_id = id });
     }
 
-    public class J08CriteriaTests
+    public class CriteriaTests
     {
         [Fact]
         public void ChaptersAndTopicsAreAddedListedFoundRenamedAndDeleted()

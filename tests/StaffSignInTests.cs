@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class J26StaffSignInTests
+    public class StaffSignInTests
     {
         const string Sd = "ds_on_schooldefault", Tq = "torrarel_questions";
         static string Unique(string s) => s + Guid.NewGuid().ToString("N")[..10];
@@ -27,7 +27,7 @@ namespace Tests
             int role = (int)Soap.Sql(Sd, "insert into UserRoles (RoleTitle) values ('Examiner') returning RoleId");
             int Priv(string module, string name, int order) => (int)Soap.Sql(Sd, "insert into Privilege_Master (Module, Privilege_Name, " +
                 "Privilege_Title, OrderNo, Main_Module) values ($1,$2,$2,$3,'QSOFT') returning Id", module, name, (decimal)order);
-            int[] privs = { Priv("Exams", "MANAGE QUESTIONS", 1), Priv("Exams", "PRIORITY", 2), Priv("Reports", Unique("J26 "), 3) };
+            int[] privs = { Priv("Exams", "MANAGE QUESTIONS", 1), Priv("Exams", "PRIORITY", 2), Priv("Reports", Unique("Reports "), 3) };
             Soap.Sql(Sd, "insert into UserPrivileges (Privilege_Id, Role_Id, IsAdd, IsModify, IsDelete, IsView, IsPrint) values " +
                 "($1,$3,'Y','Y','N','Y','N'), ($2,$3,'N','N','N','Y','Y')", privs[0], privs[1], role);
             int emp = (int)Soap.Sql(Sd, "insert into emp_master (FirstName, MiddleName, LastName) values ('Asha','K','Rao') returning Emp_Id");

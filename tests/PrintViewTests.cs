@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class J11PrintViewTests
+    public class PrintViewTests
     {
         [Fact]
         public void PrintLayoutRowsAreStoredReplacedAndDeleted()

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class J12RegistrationTests
+    public class RegistrationTests
     {
         static object Student(int org, string name, int reg = 0) => new { Firstname = name, OrgId = org, Reg_no = reg,
             category_id = org, class_Id = org, password = "pw" + reg, reg_date = new DateTime(2024, 6, 1), status = "Y", username = name.ToLower() };

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class J17HierarchiesTests
+    public class HierarchiesTests
     {
         /// <summary>Adds a category of three levels and returns it as getHierarchyCategory reads it.</summary>
         public static XElement AddCategory(int org)
