@@ -33,8 +33,7 @@ namespace FenviTo
             using (SqlConnection connection = Database.ConnectionClass.GetConnection())
             {
                 connection.Open();
-                SqlCommand cmd = new SqlCommand();
-                cmd = new SqlCommand("e_exam_master_Insert_New", connection);
+                SqlCommand cmd = new SqlCommand("e_exam_master_Insert_New", connection);
                 cmd.CommandType = CommandType.StoredProcedure;
 
                 // The new exam id comes back through this output parameter and is read only after
@@ -136,8 +135,7 @@ namespace FenviTo
                                     int[] QuestionIndexes = GetRandomNos(QuestionRecords.Count, sectionRecord.no_q);
                                     foreach (int a in QuestionIndexes)
                                     {
-                                        int b = a;
-                                        myQuestions.Add(QuestionRecords[b - 1]);
+                                        myQuestions.Add(QuestionRecords[a - 1]);
                                     }
 
                                     // Clears any rows already stored for this paper number and
@@ -165,7 +163,6 @@ namespace FenviTo
                                         int[] QuestionIndexes2 = GetRandomNos(qcount, qcount);
                                         foreach (int a in QuestionIndexes2)
                                         {
-                                            int b = a;
                                             // A new command is built for every question, so each
                                             // row is saved in its own round trip.
                                             cmd = new SqlCommand("e_exam_set_paper_questions_Insert", connection);
@@ -173,16 +170,16 @@ namespace FenviTo
                                             cmd.Parameters.AddWithValue("@paper_no", i);
                                             cmd.Parameters.AddWithValue("@set_no", j);
                                             cmd.Parameters.AddWithValue("@epse_id", returnValueSection);
-                                            cmd.Parameters.AddWithValue("@Question_ID", myQuestions[b - 1].Question_ID);
+                                            cmd.Parameters.AddWithValue("@Question_ID", myQuestions[a - 1].Question_ID);
                                             // The choices and the answer are copied onto the set
                                             // row along with the question id.
-                                            cmd.Parameters.AddWithValue("@choice_1", myQuestions[b - 1].choice_one);
-                                            cmd.Parameters.AddWithValue("@choice_2", myQuestions[b - 1].choice_two);
-                                            cmd.Parameters.AddWithValue("@choice_3", myQuestions[b - 1].choice_three);
-                                            cmd.Parameters.AddWithValue("@choice_4", myQuestions[b - 1].choice_four);
-                                            cmd.Parameters.AddWithValue("@choice_5", myQuestions[b - 1].choice_five);
-                                            cmd.Parameters.AddWithValue("@choice_6", myQuestions[b - 1].choice_six);
-                                            cmd.Parameters.AddWithValue("@answer", myQuestions[b - 1].answer);
+                                            cmd.Parameters.AddWithValue("@choice_1", myQuestions[a - 1].choice_one);
+                                            cmd.Parameters.AddWithValue("@choice_2", myQuestions[a - 1].choice_two);
+                                            cmd.Parameters.AddWithValue("@choice_3", myQuestions[a - 1].choice_three);
+                                            cmd.Parameters.AddWithValue("@choice_4", myQuestions[a - 1].choice_four);
+                                            cmd.Parameters.AddWithValue("@choice_5", myQuestions[a - 1].choice_five);
+                                            cmd.Parameters.AddWithValue("@choice_6", myQuestions[a - 1].choice_six);
+                                            cmd.Parameters.AddWithValue("@answer", myQuestions[a - 1].answer);
                                             cmd.Parameters.AddWithValue("@paper_type", "A");
                                             cmd.Parameters.Add("@Return", SqlDbType.Int).Direction = ParameterDirection.ReturnValue;
                                             cmd.ExecuteNonQuery();
@@ -208,8 +205,7 @@ namespace FenviTo
             using (SqlConnection connection = Database.ConnectionClass.GetConnection())
             {
                 connection.Open();
-                SqlCommand cmd = new SqlCommand();
-                cmd = new SqlCommand("e_exam_master_Insert_New", connection);
+                SqlCommand cmd = new SqlCommand("e_exam_master_Insert_New", connection);
                 cmd.CommandType = CommandType.StoredProcedure;
 
                 cmd.Parameters.Add("@exam_id", SqlDbType.Int).Direction = ParameterDirection.Output;
@@ -346,22 +342,21 @@ namespace FenviTo
                                             int[] QuestionIndexes2 = GetRandomNos(qcount, qcount);
                                             foreach (int a in QuestionIndexes2)
                                             {
-                                                int b = a;
                                                 cmd = new SqlCommand("e_exam_set_paper_questions_Insert", connection);
                                                 cmd.CommandType = CommandType.StoredProcedure;
                                                 cmd.Parameters.AddWithValue("@paper_no", i);
                                                 cmd.Parameters.AddWithValue("@set_no", j);
                                                 // Each set row points at the section-question row
                                                 // created for that question.
-                                                cmd.Parameters.AddWithValue("@epse_id", Questions[b - 1].epse_id);
-                                                cmd.Parameters.AddWithValue("@Question_ID", Questions[b - 1].Question_ID);
-                                                cmd.Parameters.AddWithValue("@choice_1", Questions[b - 1].choice_one);
-                                                cmd.Parameters.AddWithValue("@choice_2", Questions[b - 1].choice_two);
-                                                cmd.Parameters.AddWithValue("@choice_3", Questions[b - 1].choice_three);
-                                                cmd.Parameters.AddWithValue("@choice_4", Questions[b - 1].choice_four);
-                                                cmd.Parameters.AddWithValue("@choice_5", Questions[b - 1].choice_five);
-                                                cmd.Parameters.AddWithValue("@choice_6", Questions[b - 1].choice_six);
-                                                cmd.Parameters.AddWithValue("@answer", Questions[b - 1].answer);
+                                                cmd.Parameters.AddWithValue("@epse_id", Questions[a - 1].epse_id);
+                                                cmd.Parameters.AddWithValue("@Question_ID", Questions[a - 1].Question_ID);
+                                                cmd.Parameters.AddWithValue("@choice_1", Questions[a - 1].choice_one);
+                                                cmd.Parameters.AddWithValue("@choice_2", Questions[a - 1].choice_two);
+                                                cmd.Parameters.AddWithValue("@choice_3", Questions[a - 1].choice_three);
+                                                cmd.Parameters.AddWithValue("@choice_4", Questions[a - 1].choice_four);
+                                                cmd.Parameters.AddWithValue("@choice_5", Questions[a - 1].choice_five);
+                                                cmd.Parameters.AddWithValue("@choice_6", Questions[a - 1].choice_six);
+                                                cmd.Parameters.AddWithValue("@answer", Questions[a - 1].answer);
                                                 cmd.Parameters.AddWithValue("@paper_type", "M");
                                                 cmd.Parameters.Add("@Return", SqlDbType.Int).Direction = ParameterDirection.ReturnValue;
                                                 cmd.ExecuteNonQuery();
@@ -388,8 +383,7 @@ namespace FenviTo
             using (SqlConnection connection = Database.ConnectionClass.GetConnection())
             {
                 connection.Open();
-                SqlCommand cmd = new SqlCommand();
-                cmd = new SqlCommand("e_exam_master_Modify_New", connection);
+                SqlCommand cmd = new SqlCommand("e_exam_master_Modify_New", connection);
                 cmd.CommandType = CommandType.StoredProcedure;
 
                 // The existing exam id is passed in rather than returned, so no output parameter
@@ -479,8 +473,7 @@ namespace FenviTo
                                     int[] QuestionIndexes = GetRandomNos(QuestionRecords.Count, sectionRecord.no_q);
                                     foreach (int a in QuestionIndexes)
                                     {
-                                        int b = a;
-                                        myQuestions.Add(QuestionRecords[b - 1]);
+                                        myQuestions.Add(QuestionRecords[a - 1]);
                                     }
 
                                     // Removes the old "A" rows for this paper and section before
@@ -503,20 +496,19 @@ namespace FenviTo
                                         int[] QuestionIndexes2 = GetRandomNos(qcount, qcount);
                                         foreach (int a in QuestionIndexes2)
                                         {
-                                            int b = a;
                                             cmd = new SqlCommand("e_exam_set_paper_questions_Insert", connection);
                                             cmd.CommandType = CommandType.StoredProcedure;
                                             cmd.Parameters.AddWithValue("@paper_no", i);
                                             cmd.Parameters.AddWithValue("@set_no", j);
                                             cmd.Parameters.AddWithValue("@epse_id", returnValueSection);
-                                            cmd.Parameters.AddWithValue("@Question_ID", myQuestions[b - 1].Question_ID);
-                                            cmd.Parameters.AddWithValue("@choice_1", myQuestions[b - 1].choice_one);
-                                            cmd.Parameters.AddWithValue("@choice_2", myQuestions[b - 1].choice_two);
-                                            cmd.Parameters.AddWithValue("@choice_3", myQuestions[b - 1].choice_three);
-                                            cmd.Parameters.AddWithValue("@choice_4", myQuestions[b - 1].choice_four);
-                                            cmd.Parameters.AddWithValue("@choice_5", myQuestions[b - 1].choice_five);
-                                            cmd.Parameters.AddWithValue("@choice_6", myQuestions[b - 1].choice_six);
-                                            cmd.Parameters.AddWithValue("@answer", myQuestions[b - 1].answer);
+                                            cmd.Parameters.AddWithValue("@Question_ID", myQuestions[a - 1].Question_ID);
+                                            cmd.Parameters.AddWithValue("@choice_1", myQuestions[a - 1].choice_one);
+                                            cmd.Parameters.AddWithValue("@choice_2", myQuestions[a - 1].choice_two);
+                                            cmd.Parameters.AddWithValue("@choice_3", myQuestions[a - 1].choice_three);
+                                            cmd.Parameters.AddWithValue("@choice_4", myQuestions[a - 1].choice_four);
+                                            cmd.Parameters.AddWithValue("@choice_5", myQuestions[a - 1].choice_five);
+                                            cmd.Parameters.AddWithValue("@choice_6", myQuestions[a - 1].choice_six);
+                                            cmd.Parameters.AddWithValue("@answer", myQuestions[a - 1].answer);
                                             cmd.Parameters.AddWithValue("@paper_type", "A");
                                             cmd.Parameters.Add("@Return", SqlDbType.Int).Direction = ParameterDirection.ReturnValue;
                                             cmd.ExecuteNonQuery();

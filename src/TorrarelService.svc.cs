@@ -395,7 +395,6 @@ namespace FenviTo
         }
         #endregion
 
-        #region topic
         #region chapter
 
         [OperationContract]
@@ -545,7 +544,6 @@ namespace FenviTo
                 return _returnValue;
             }
         }
-        #endregion
         #endregion
     }
 }
