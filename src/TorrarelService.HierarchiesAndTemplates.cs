@@ -399,10 +399,10 @@ namespace FenviTo
                         if (section_result > 0)
                         {
                             int new_section_Id = (int)cmd.Parameters["@section_Id"].Value;
-                            var sec_subsecs = from sec_subZ in TemplateSections where sec_subZ.parent_section_Id == sectionRec.section_Id select sec_subZ;
-                            foreach (e_paper_template_sections _sectionRec in sec_subsecs)
+                            var subSections = from section in TemplateSections where section.parent_section_Id == sectionRec.section_Id select section;
+                            foreach (e_paper_template_sections subSection in subSections)
                             {
-                                _sectionRec.parent_section_Id = new_section_Id;
+                                subSection.parent_section_Id = new_section_Id;
                             }
                         }
 
@@ -449,10 +449,10 @@ namespace FenviTo
                             int new_section_Id = (int)cmd.Parameters["@section_Id"].Value;
                             if (new_section_Id != sectionRec.pk_Id)
                             {
-                                var sec_subsecs = from sec_subZ in TemplateSections where sec_subZ.parent_section_Id == sectionRec.pk_Id select sec_subZ;
-                                foreach (e_paper_template_sections _sectionRec in sec_subsecs)
+                                var subSections = from section in TemplateSections where section.parent_section_Id == sectionRec.pk_Id select section;
+                                foreach (e_paper_template_sections subSection in subSections)
                                 {
-                                    _sectionRec.parent_section_Id = new_section_Id;
+                                    subSection.parent_section_Id = new_section_Id;
                                 }
                             }
                         }

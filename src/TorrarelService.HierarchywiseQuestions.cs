@@ -232,7 +232,7 @@ namespace FenviTo
                 var cmd = new SqlCommand("select Criteria_Id from e_Questions_Criteria where HNo1_Item_ID=" + l1 + " and HNo2_Item_ID=" + l2 + " and HNo3_Item_ID=" + l3 + " and HNo4_Item_ID=" + l4 + " and HNo5_Item_ID=" + l5 + " and HNo6_Item_ID=" + l6);
                 conn.Open();
                 cmd.Connection = conn;
-                List<e_Questions> llrecord=new List<e_Questions>();
+                List<e_Questions> questions=new List<e_Questions>();
                 using(SqlDataReader reader=cmd.ExecuteReader())
                 {
                     if(reader.HasRows)
@@ -240,13 +240,13 @@ namespace FenviTo
                         reader.Read();
                     // A null id is mapped to -1 so it can be told apart from a real id. Only the
                     // first matching row is read.
-                    int criteria_Id=(reader["Criteria_Id"] is System.DBNull ? Convert.ToInt32(-1) : (int)reader["Criteria_Id"]);
+                    int criteria_Id=(reader["Criteria_Id"] is System.DBNull ? -1 : (int)reader["Criteria_Id"]);
                     if(criteria_Id!=-1)
-                       llrecord=getCriteriawiseQuestions(criteria_Id,0,0);
+                       questions=getCriteriawiseQuestions(criteria_Id,0,0);
                     }
                 }
                 conn.Close();
-                return llrecord;
+                return questions;
             }
         }
         [OperationContract]
@@ -278,8 +278,7 @@ namespace FenviTo
                         reader.Close();
                         cmd = new SqlCommand("e_Criteria_Insert", conn);
                         cmd.CommandType = CommandType.StoredProcedure;
-                        // The procedure returns the new id through this output parameter. The
-                        // return value is read on the next lines but never used.
+                        // The procedure returns the new id through this output parameter.
                         cmd.Parameters.Add("@Criteria_Id", SqlDbType.Int).Direction = ParameterDirection.Output;
                         cmd.Parameters.AddWithValue("@HNo1_Item_ID", l1);
                         cmd.Parameters.AddWithValue("@HNo2_Item_ID", l2);
@@ -290,7 +289,6 @@ namespace FenviTo
                         cmd.Parameters.AddWithValue("@OrgId", orgId);
                         cmd.Parameters.Add("@Return", SqlDbType.Int).Direction = ParameterDirection.ReturnValue;
                         cmd.ExecuteNonQuery();
-                        int rtn = (int)cmd.Parameters["@Return"].Value;
                         criteriaNo = (int)cmd.Parameters["@Criteria_Id"].Value;
                     }
                 }

@@ -15,7 +15,7 @@ namespace FenviTo
         [OperationContract]
         public int Modify_Question_Paper_Manual(e_exam_master ModifyRecord, List<e_exam_paper_sections> PaperSections, List<e_Questions> PaperQuestions)
         {
-            int ReturnValue, eps_Id, paper_Type, DecNum, questionResult;
+            int ReturnValue, eps_Id, paperNo, setNo, questionCount, questionResult;
             int[] RandomNos;
             using (SqlConnection conn = ConnectionClass.GetConnection())
             {
@@ -100,37 +100,37 @@ namespace FenviTo
                                     questionRecord.epse_id = Convert.ToInt32(sqlComm.Parameters["@epse_id_out"].Value);
                                 }
                             }
-                            List<e_Questions> templist = PaperQuestions.Where(lm => lm.epse_id != 0 && lm.section_Id == sectionRecord.section_Id).ToList();
-                            if (templist.Count > 0)
+                            List<e_Questions> sectionQuestions = PaperQuestions.Where(lm => lm.epse_id != 0 && lm.section_Id == sectionRecord.section_Id).ToList();
+                            if (sectionQuestions.Count > 0)
                             {
-                                for (paper_Type = 1; paper_Type <= ModifyRecord.no_of_papers; paper_Type++)
+                                for (paperNo = 1; paperNo <= ModifyRecord.no_of_papers; paperNo++)
                                 {
                                     sqlComm = new SqlCommand("e_exam_set_paper_questions_Delete", conn);
                                     sqlComm.CommandType = CommandType.StoredProcedure;
-                                    sqlComm.Parameters.AddWithValue("@paper_no", paper_Type);
-                                    sqlComm.Parameters.AddWithValue("@epse_id", templist[0].epse_id);
+                                    sqlComm.Parameters.AddWithValue("@paper_no", paperNo);
+                                    sqlComm.Parameters.AddWithValue("@epse_id", sectionQuestions[0].epse_id);
                                     sqlComm.Parameters.AddWithValue("@paper_type", "M");
                                     sqlComm.Parameters.Add("@Return", SqlDbType.Int).Direction = ParameterDirection.ReturnValue;
                                     sqlComm.ExecuteNonQuery();
-                                    for (eps_Id = 1; eps_Id <= ModifyRecord.no_of_sets; eps_Id++)
+                                    for (setNo = 1; setNo <= ModifyRecord.no_of_sets; setNo++)
                                     {
-                                        DecNum = templist.Count;
-                                        RandomNos = GetRandomNos(DecNum, DecNum);
-                                        foreach (int tempRecord in RandomNos)
+                                        questionCount = sectionQuestions.Count;
+                                        RandomNos = GetRandomNos(questionCount, questionCount);
+                                        foreach (int questionIndex in RandomNos)
                                         {
                                             sqlComm = new SqlCommand("e_exam_set_paper_questions_Insert", conn);
                                             sqlComm.CommandType = CommandType.StoredProcedure;
-                                            sqlComm.Parameters.AddWithValue("@paper_no", paper_Type);
-                                            sqlComm.Parameters.AddWithValue("@set_no", eps_Id);
-                                            sqlComm.Parameters.AddWithValue("@epse_id", templist[tempRecord - 1].epse_id);
-                                            sqlComm.Parameters.AddWithValue("@Question_ID", templist[tempRecord - 1].Question_ID);
-                                            sqlComm.Parameters.AddWithValue("@choice_1", templist[tempRecord - 1].choice_one);
-                                            sqlComm.Parameters.AddWithValue("@choice_2", templist[tempRecord - 1].choice_two);
-                                            sqlComm.Parameters.AddWithValue("@choice_3", templist[tempRecord - 1].choice_three);
-                                            sqlComm.Parameters.AddWithValue("@choice_4", templist[tempRecord - 1].choice_four);
-                                            sqlComm.Parameters.AddWithValue("@choice_5", templist[tempRecord - 1].choice_five);
-                                            sqlComm.Parameters.AddWithValue("@choice_6", templist[tempRecord - 1].choice_six);
-                                            sqlComm.Parameters.AddWithValue("@answer", templist[tempRecord - 1].answer);
+                                            sqlComm.Parameters.AddWithValue("@paper_no", paperNo);
+                                            sqlComm.Parameters.AddWithValue("@set_no", setNo);
+                                            sqlComm.Parameters.AddWithValue("@epse_id", sectionQuestions[questionIndex - 1].epse_id);
+                                            sqlComm.Parameters.AddWithValue("@Question_ID", sectionQuestions[questionIndex - 1].Question_ID);
+                                            sqlComm.Parameters.AddWithValue("@choice_1", sectionQuestions[questionIndex - 1].choice_one);
+                                            sqlComm.Parameters.AddWithValue("@choice_2", sectionQuestions[questionIndex - 1].choice_two);
+                                            sqlComm.Parameters.AddWithValue("@choice_3", sectionQuestions[questionIndex - 1].choice_three);
+                                            sqlComm.Parameters.AddWithValue("@choice_4", sectionQuestions[questionIndex - 1].choice_four);
+                                            sqlComm.Parameters.AddWithValue("@choice_5", sectionQuestions[questionIndex - 1].choice_five);
+                                            sqlComm.Parameters.AddWithValue("@choice_6", sectionQuestions[questionIndex - 1].choice_six);
+                                            sqlComm.Parameters.AddWithValue("@answer", sectionQuestions[questionIndex - 1].answer);
                                             sqlComm.Parameters.AddWithValue("@paper_type", "M");
                                             sqlComm.Parameters.Add("@Return", SqlDbType.Int).Direction = ParameterDirection.ReturnValue;
                                             sqlComm.ExecuteNonQuery();
@@ -149,17 +149,17 @@ namespace FenviTo
         {
             Random rnd = new Random(Guid.NewGuid().GetHashCode());
             int[] returnNos = new int[SelQuestions];
-            int returnFilter = 0, readNumberVal;
-            while (returnFilter != returnNos.Length)
+            int pickedCount = 0, number;
+            while (pickedCount != returnNos.Length)
             {
-                readNumberVal = rnd.Next(0, NoofQuestions + 1);
-                if (readNumberVal == NoofQuestions + 1) readNumberVal = 1;
-                if (readNumberVal < 0)
+                number = rnd.Next(0, NoofQuestions + 1);
+                if (number == NoofQuestions + 1) number = 1;
+                if (number < 0)
                     continue;
                 bool alreadyTaken = false;
-                for (int i = 0; i <= returnFilter; i++)
+                for (int i = 0; i <= pickedCount; i++)
                 {
-                    if (returnNos[i] == readNumberVal)
+                    if (returnNos[i] == number)
                     {
                         alreadyTaken = true;
                         break;
@@ -167,8 +167,8 @@ namespace FenviTo
                 }
                 if (alreadyTaken)
                     continue;
-                returnNos[returnFilter] = readNumberVal;
-                returnFilter++;
+                returnNos[pickedCount] = number;
+                pickedCount++;
             }
             return returnNos;
         }

@@ -54,7 +54,7 @@ namespace FenviTo
                                 ans_given = row.Field<string>("ans_given")
                             };
                 con.Close();
-                return (query.ToList());
+                return query.ToList();
             }
         }      
         [OperationContract]        
@@ -98,7 +98,7 @@ namespace FenviTo
                             };
                 con.Close();
 
-                List<e_reference_content> examrefStuf = get_e_reference_content(orgid);
+                List<e_reference_content> referenceContents = get_e_reference_content(orgid);
 
                 List<e_Questions> query1 = query.ToList();
 
@@ -111,10 +111,10 @@ namespace FenviTo
                     item.answergiven = examans.Where(x => x.QId == item.Question_ID).Select(x => x.ans_given).FirstOrDefault() ?? "";
                     if (item.Reference_id != 0)
                     {
-                        e_reference_content referanceref = examrefStuf.Where(x => x.Reference_id == item.Reference_id).SingleOrDefault();
-                        if (referanceref != null)
+                        e_reference_content reference = referenceContents.Where(x => x.Reference_id == item.Reference_id).SingleOrDefault();
+                        if (reference != null)
                         {
-                            item.reference_description = referanceref.Description;
+                            item.reference_description = reference.Description;
                         }
                     }
                     if (isReview == false)
@@ -128,8 +128,8 @@ namespace FenviTo
                 {
                     using (SqlConnection cons = FenviTo.Database.ConnectionClass.GetConnection())
                     {
-                        con.Open();
-                        SqlCommand cmds = new SqlCommand("exam_result_main_Insert", con);
+                        cons.Open();
+                        SqlCommand cmds = new SqlCommand("exam_result_main_Insert", cons);
                         cmds.CommandType = CommandType.StoredProcedure;
                         cmds.Parameters.AddWithValue("@exam_id", examid);
                         cmds.Parameters.AddWithValue("@Reg_no", studentID);
@@ -172,7 +172,7 @@ namespace FenviTo
                 cmd.ExecuteNonQuery();
                 int returnCode = (int)cmd.Parameters["@Return"].Value;
 
-                return (returnCode);
+                return returnCode;
             }
         }
         [OperationContract]
@@ -294,7 +294,7 @@ namespace FenviTo
                 adda.Fill(dt);
                 if (isAllQuestions == false)
                 {
-                    var queryu = from row in dt.AsEnumerable()
+                    var counts = from row in dt.AsEnumerable()
                                  select new e_Hierarchy_Questions()
                                  {
                                      Criteria_Id = row.Field<int>("Criteria_Id"),
@@ -307,7 +307,7 @@ namespace FenviTo
                                      totCriteriaQs = row.Field<int>("totQs")
                                  };
                     con.Close();
-                    return queryu.ToList();                  
+                    return counts.ToList();                  
                 }
                 var query = from row in dt.AsEnumerable()
                             select new e_Hierarchy_Questions()

@@ -130,9 +130,9 @@ namespace FenviTo
 
             List<e_Questions> eq = get_e_Exam_Section_Questions_By_Paper(OrgId, Exam_Id, PaperNo, SetNo, em[0].paper_type);
 
-            string file_Path = WordDocumentClass.Generate_Progress_Report(om, em[0], ps, pt, eq, "A4", UserName, true, true, false, PaperNo, SetNo,IsAnswers);
+            string paperMarkup = WordDocumentClass.Generate_Question_Paper(om, em[0], ps, pt, eq, "A4", UserName, true, true, false, PaperNo, SetNo,IsAnswers);
 
-            return file_Path;
+            return paperMarkup;
         }
         #endregion
 
@@ -257,7 +257,7 @@ namespace FenviTo
                 SqlCmd.ExecuteNonQuery();
                 int result = (int)SqlCmd.Parameters["@Return"].Value;
 
-                return result; ;
+                return result;
             }
         }
         [OperationContract]
@@ -276,7 +276,7 @@ namespace FenviTo
                 SqlCmd.ExecuteNonQuery();
                 int result = (int)SqlCmd.Parameters["@Return"].Value;
 
-                return result; ;
+                return result;
             }
         }
         [OperationContract]
@@ -295,7 +295,7 @@ namespace FenviTo
                 SqlCmd.ExecuteNonQuery();
                 int result = (int)SqlCmd.Parameters["@Return"].Value;
 
-                return result; ;
+                return result;
             }
         }
         [OperationContract]
@@ -314,7 +314,7 @@ namespace FenviTo
                 SqlCmd.ExecuteNonQuery();
                 int result = (int)SqlCmd.Parameters["@Return"].Value;
 
-                return result; ;
+                return result;
             }
         }
         #endregion
@@ -494,14 +494,14 @@ namespace FenviTo
                     }
                     else
                     {
-                        subject_master TmpReg = sm.Where(q => q.subject_Id == ee.exam_for_subjectId).SingleOrDefault();
-                        if (TmpReg != null)
-                            ee.subjectname = TmpReg.subject_description;
+                        subject_master subject = sm.Where(q => q.subject_Id == ee.exam_for_subjectId).SingleOrDefault();
+                        if (subject != null)
+                            ee.subjectname = subject.subject_description;
                         else
                             ee.subjectname = "Not Applicable";
-                        class_master TmpReg1 = cm.Where(q => q.class_Id == ee.exam_for_courseId).SingleOrDefault();
-                        if (TmpReg1 != null)
-                            ee.coursename = TmpReg1.class_description;
+                        class_master course = cm.Where(q => q.class_Id == ee.exam_for_courseId).SingleOrDefault();
+                        if (course != null)
+                            ee.coursename = course.class_description;
                         else
                             ee.coursename = "Not Applicable";
                         if (ee.exam_date_type == "A")

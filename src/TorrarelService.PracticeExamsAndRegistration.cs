@@ -533,13 +533,13 @@ namespace FenviTo
 
                 foreach (DataRow row in dt.Rows)
                 {
-                    var tes = dt1.Select("exam_id=" + row["exam_id"]);
-                    if (tes.Length > 0)
+                    var examRows = dt1.Select("exam_id=" + row["exam_id"]);
+                    if (examRows.Length > 0)
                     {
-                        row["exam_name"] = tes[0]["exam_name"];
-                        row["ans_time"] = tes[0]["ans_time"];
-                        row["subjects"] = tes[0]["subjects"];
-                        row["testType"] = tes[0]["testType"];
+                        row["exam_name"] = examRows[0]["exam_name"];
+                        row["ans_time"] = examRows[0]["ans_time"];
+                        row["subjects"] = examRows[0]["subjects"];
+                        row["testType"] = examRows[0]["testType"];
                     }
                 }
 

@@ -36,8 +36,8 @@ namespace FenviTo
                 cmd.Parameters.AddWithValue("@qtype_id", InsertRecord.qtype_id);
                 cmd.Parameters.Add("@Return", System.Data.SqlDbType.Int).Direction = ParameterDirection.ReturnValue;
                 cmd.ExecuteNonQuery();
-                int linn = (int)cmd.Parameters["@Return"].Value;
-                return linn;
+                int result = (int)cmd.Parameters["@Return"].Value;
+                return result;
 
             }
         }
@@ -232,11 +232,8 @@ namespace FenviTo
             {
                 DataTable dt = new DataTable();
                 SqlDataAdapter da = new SqlDataAdapter();
-                SqlCommand cmd = null;
-               
-                    cmd = new SqlCommand("select pq.QId,cm.Criteria_Id from ((((practice_questions pq inner join criteria_questions cq on cq.QId=pq.QId)inner join criteria_master cm on cm.Criteria_Id=cq.Criteria_Id)inner join priority_master pm on pm.priority_id=cq.priority_id)inner join questionType qt on qt.qtype_id=cq.qtype_id)" +
+                SqlCommand cmd = new SqlCommand("select pq.QId,cm.Criteria_Id from ((((practice_questions pq inner join criteria_questions cq on cq.QId=pq.QId)inner join criteria_master cm on cm.Criteria_Id=cq.Criteria_Id)inner join priority_master pm on pm.priority_id=cq.priority_id)inner join questionType qt on qt.qtype_id=cq.qtype_id)" +
                     " where cm.Criteria_Id='" + criteriaid + "' and cq.priority_id="+priorityid+ " and cq.qtype_id="+qtypeid+ " order by pq.Qid");
-               
                 conn.Open();
                 cmd.Connection = conn;
                 da.SelectCommand = cmd;
@@ -300,8 +297,8 @@ namespace FenviTo
                 cmd.Parameters.AddWithValue("@priority_id", InsertRecord.priority_id);
                 cmd.Parameters.Add("@Return", System.Data.SqlDbType.Int).Direction = ParameterDirection.ReturnValue;
                 cmd.ExecuteNonQuery();
-                int linn = (int)cmd.Parameters["@Return"].Value;
-                return linn;
+                int result = (int)cmd.Parameters["@Return"].Value;
+                return result;
 
             }
         }
@@ -319,8 +316,8 @@ namespace FenviTo
                 cmd.Parameters.AddWithValue("@Criteria_Id", InsertRecord.Criteria_Id);
                 cmd.Parameters.Add("@Return", System.Data.SqlDbType.Int).Direction = ParameterDirection.ReturnValue;
                 cmd.ExecuteNonQuery();
-                int linn = (int)cmd.Parameters["@Return"].Value;
-                return linn;
+                int result = (int)cmd.Parameters["@Return"].Value;
+                return result;
 
             }
         }
@@ -339,8 +336,8 @@ namespace FenviTo
                 cmd.Parameters.AddWithValue("@Criteria_Id_to", InsertRecord.Criteria_Id);
                 cmd.Parameters.Add("@Return", System.Data.SqlDbType.Int).Direction = ParameterDirection.ReturnValue;
                 cmd.ExecuteNonQuery();
-                int linn = (int)cmd.Parameters["@Return"].Value;
-                return linn;
+                int result = (int)cmd.Parameters["@Return"].Value;
+                return result;
 
             }
         }
@@ -365,8 +362,8 @@ namespace FenviTo
                 cmd.Parameters.AddWithValue("@topic_id", InsertRecord.topic_id);
                 cmd.Parameters.Add("@Return", System.Data.SqlDbType.Int).Direction = ParameterDirection.ReturnValue;
                 cmd.ExecuteNonQuery();
-                int linn = (int)cmd.Parameters["@Return"].Value;
-                return linn;
+                int result = (int)cmd.Parameters["@Return"].Value;
+                return result;
 
             }
         }
@@ -477,8 +474,8 @@ namespace FenviTo
                 cmd.Parameters.AddWithValue("@testType", InsertRecord.testType);
                 cmd.Parameters.Add("@Return", System.Data.SqlDbType.Int).Direction = ParameterDirection.ReturnValue;
                 cmd.ExecuteNonQuery();
-                int linn = (int)cmd.Parameters["@Return"].Value;
-                return linn;
+                int result = (int)cmd.Parameters["@Return"].Value;
+                return result;
 
             }
         }

@@ -45,7 +45,7 @@ namespace FenviTo
                               };
                 conn.Close();
 
-                List<practice_questions> RecordList = records.ToList<practice_questions>();
+                List<practice_questions> RecordList = records.ToList();
                 return RecordList;
             }
         }
@@ -71,7 +71,7 @@ namespace FenviTo
                               };
                 conn.Close();
 
-                List<exam_master> RecordList = records.ToList<exam_master>();
+                List<exam_master> RecordList = records.ToList();
                 return RecordList;
             }
         }
@@ -99,11 +99,11 @@ namespace FenviTo
                                   chapter_id = row.Field<int>("chapter_id"),
                                   chapter_description = row.Field<string>("chapter_description"),
                                   orderno = row.Field<int>("orderno"),
-                                  criteriamaster = subList.Where(tt => tt.chapter_id == row.Field<int>("chapter_id")).ToList<criteria_master>()
+                                  criteriamaster = subList.Where(tt => tt.chapter_id == row.Field<int>("chapter_id")).ToList()
                               };
                 conn.Close();
 
-                List<criteria_master> RecordList = records.ToList<criteria_master>();
+                List<criteria_master> RecordList = records.ToList();
                 return RecordList;
             }
 
@@ -133,7 +133,7 @@ namespace FenviTo
                               };
                 conn.Close();
 
-                List<criteria_master> RecordList = records.ToList<criteria_master>();
+                List<criteria_master> RecordList = records.ToList();
                 return RecordList;
             }
         }
@@ -161,7 +161,7 @@ namespace FenviTo
                               };
                 conn.Close();
 
-                List<criteria_master> RecordList = records.ToList<criteria_master>();
+                List<criteria_master> RecordList = records.ToList();
                 return RecordList;
             }
         }
@@ -212,10 +212,10 @@ namespace FenviTo
             }
 
         }
-        private List<practice_questions> QGenerator(List<criteria_master> buleprint)
+        private List<practice_questions> QGenerator(List<criteria_master> blueprint)
         {
             List<practice_questions> qlist1 = new List<practice_questions>();
-            foreach (var item in buleprint)
+            foreach (var item in blueprint)
             {
                 List<practice_questions> qlist = getALLQsIds(item.Criteria_Id, item.priority_id, item.qtype_id);
                 int count = qlist.Count();
@@ -385,7 +385,7 @@ namespace FenviTo
                               };
                 conn.Close();
 
-                List<VideoLinks> RecordList = records.ToList<VideoLinks>();
+                List<VideoLinks> RecordList = records.ToList();
                 return RecordList;
             }
         }
@@ -413,7 +413,7 @@ namespace FenviTo
                               };
                 conn.Close();
 
-                List<e_title_master> RecordList = records.ToList<e_title_master>();
+                List<e_title_master> RecordList = records.ToList();
                 return RecordList;
             }
         }
@@ -442,7 +442,7 @@ namespace FenviTo
                               };
                 conn.Close();
 
-                List<e_title_master> RecordList = records.ToList<e_title_master>();
+                List<e_title_master> RecordList = records.ToList();
                 return RecordList;
             }
         }
@@ -497,7 +497,7 @@ namespace FenviTo
                               };
                 conn.Close();
 
-                List<e_title_master> RecordList = records.ToList<e_title_master>();
+                List<e_title_master> RecordList = records.ToList();
                 return RecordList;
             }
         }

@@ -12,7 +12,7 @@ namespace FenviTo
 {
     public partial class TorrarelService
     {
-        //start Question Papre Preparation
+        // Question paper preparation
 
         [OperationContract]
         public List<e_Questions> get_e_QPPreparationAutoQuestions(List<QsFrom> bluePrint, int OrgId)
@@ -43,11 +43,11 @@ namespace FenviTo
                     cmd.Connection = conn;
                     ad.SelectCommand = cmd;
                     ad.Fill(dt);
-                    bool b = false;
+                    bool entryFilled = false;
                     int entryStart = q.Count;
                     foreach (DataRow dr in dt.Rows)
                     {
-                        bool isPriIDRepeat = false;
+                        bool isRepeat = false;
 
                         if (q != null)
                         {
@@ -56,12 +56,12 @@ namespace FenviTo
                             // otherwise put the same question on the paper twice.
                             if ((q.Where(f => f.Question_ID == Convert.ToInt32(dr["Question_ID"])).ToList()).Count > 0)
                             {
-                                isPriIDRepeat = true;
+                                isRepeat = true;
                             }
                         }
 
 
-                        if (!isPriIDRepeat)
+                        if (!isRepeat)
                         {
                             if (q != null)
                             {
@@ -138,7 +138,7 @@ namespace FenviTo
                             // that share a priority each get their own count.
                             if (q != null && qf.No_of_Qs == q.Count - entryStart)
                             {
-                                b = true;
+                                entryFilled = true;
                                 break;
                             }
 
@@ -147,7 +147,7 @@ namespace FenviTo
                     // Runs only when the filtered pass did not reach No_of_Qs. It walks the same
                     // rows again and adds those not chosen yet without the group check. It stops
                     // as soon as this entry's count reaches No_of_Qs.
-                    if (!b)
+                    if (!entryFilled)
                     {
                         foreach (DataRow dr in dt.Rows)
                         {
@@ -171,7 +171,7 @@ namespace FenviTo
                             q.Add(eq);
                             if (q != null && qf.No_of_Qs == q.Count - entryStart)
                             {
-                                b = true;
+                                entryFilled = true;
                                 break;
                             }
                         }
@@ -243,7 +243,7 @@ namespace FenviTo
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.Parameters.AddWithValue("@exam_name", InsertRecord.exam_name);
 
-                // the following code to store null date torrarel program is downloaded post description while inserting 11-01-1900 date
+                // An unset value (DateTime.MinValue) is stored as null rather than as a placeholder date in 1900.
                 if (InsertRecord.exam_date == DateTime.MinValue)
                 {
                     cmd.Parameters.AddWithValue("@exam_date", DBNull.Value);
@@ -258,7 +258,7 @@ namespace FenviTo
 
                 cmd.Parameters.AddWithValue("@exam_date_type", InsertRecord.exam_date_type);
 
-                // the following code to store null date torrarel program is downloaded post description while inserting 11-01-1900 date
+                // An unset value (DateTime.MinValue) is stored as null rather than as a placeholder date in 1900.
                 if (InsertRecord.start_time == DateTime.MinValue)
                 {
                     cmd.Parameters.AddWithValue("@start_time", DBNull.Value);
@@ -312,7 +312,7 @@ namespace FenviTo
             List<questionType> listOfquestionTypes = getquestionTypeList(OrgId);
             // Self tests use only the question type marked isMCQ "Y". SingleOrDefault throws if
             // more than one type carries that mark.
-            questionType mcqQ = listOfquestionTypes.Where(x => x.isMCQ == "Y").SingleOrDefault<questionType>();
+            questionType mcqQ = listOfquestionTypes.Where(x => x.isMCQ == "Y").SingleOrDefault();
             int mcq_qtype_id = 0;
             if (mcqQ != null)
             {
@@ -365,11 +365,11 @@ namespace FenviTo
                     cmd.Connection = conn;
                     ad.SelectCommand = cmd;
                     ad.Fill(dt);
-                    bool b = false;
+                    bool entryFilled = false;
                     int entryStart = q.Count;
                     foreach (DataRow dr in dt.Rows)
                     {
-                        bool isPriIDRepeat = false;
+                        bool isRepeat = false;
 
                         // Correctly answered questions are marked as repeats, so the filtered pass
                         // skips them. The fallback pass below does not check this list, so these
@@ -378,7 +378,7 @@ namespace FenviTo
                         {
                             if ((rightAnsweredQues.Where(f => f.Question_ID == Convert.ToInt32(dr["Question_ID"])).ToList()).Count > 0)
                             {
-                                isPriIDRepeat = true;
+                                isRepeat = true;
                             }
                         }
 
@@ -386,12 +386,12 @@ namespace FenviTo
                         {
                             if ((q.Where(f => f.Question_ID == Convert.ToInt32(dr["Question_ID"])).ToList()).Count > 0)
                             {
-                                isPriIDRepeat = true;
+                                isRepeat = true;
                             }
                         }
 
 
-                        if (!isPriIDRepeat)
+                        if (!isRepeat)
                         {
                             if (q != null)
                             {
@@ -457,7 +457,7 @@ namespace FenviTo
 
                             if (q != null && qf.No_of_Qs == q.Count - entryStart)
                             {
-                                b = true;
+                                entryFilled = true;
                                 break;
                             }
 
@@ -465,7 +465,7 @@ namespace FenviTo
                     }
                     // The fallback adds the rows not chosen yet, which may include same-group
                     // questions and questions already answered correctly.
-                    if (!b)
+                    if (!entryFilled)
                     {
                         foreach (DataRow dr in dt.Rows)
                         {
@@ -488,7 +488,7 @@ namespace FenviTo
                             q.Add(eq);
                             if (q != null && qf.No_of_Qs == q.Count - entryStart)
                             {
-                                b = true;
+                                entryFilled = true;
                                 break;
                             }
                         }
@@ -533,7 +533,7 @@ namespace FenviTo
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.Parameters.AddWithValue("@exam_name", InsertRecord.exam_name);
 
-                // the following code to store null date torrarel program is downloaded post description while inserting 11-01-1900 date
+                // An unset value (DateTime.MinValue) is stored as null rather than as a placeholder date in 1900.
                 if (InsertRecord.exam_date == DateTime.MinValue)
                 {
                     cmd.Parameters.AddWithValue("@exam_date", DBNull.Value);
@@ -546,7 +546,7 @@ namespace FenviTo
 
                 cmd.Parameters.AddWithValue("@exam_date_type", InsertRecord.exam_date_type);
 
-                // the following code to store null date torrarel program is downloaded post description while inserting 11-01-1900 date
+                // An unset value (DateTime.MinValue) is stored as null rather than as a placeholder date in 1900.
                 if (InsertRecord.start_time == DateTime.MinValue)
                 {
                     cmd.Parameters.AddWithValue("@start_time", DBNull.Value);

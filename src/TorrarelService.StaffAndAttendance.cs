@@ -37,7 +37,7 @@ namespace FenviTo
                                 ans_given = row.Field<string>("ans_given"),
                                 coursename = row.Field<string>("answer"),
                                 exam_name = row.Field<string>("exam_name"),
-                                string_exam_date = (row.IsNull("exam_date") == true) ? "Any" : row.Field<DateTime>("exam_date").ToString("dd/MM/yyyy")
+                                string_exam_date = row.IsNull("exam_date") ? "Any" : row.Field<DateTime>("exam_date").ToString("dd/MM/yyyy")
                             });
 
                 aConnection.Close();
@@ -46,7 +46,7 @@ namespace FenviTo
                                                    group x by x.exam_id into g
                                                    select new e_exam_master
                                                    {
-                                                       exam_id = Convert.ToInt32(g.Key)
+                                                       exam_id = g.Key
                                                    }).ToList();
                 foreach (var rec in distinctObj)
                 {
@@ -68,14 +68,14 @@ namespace FenviTo
                     Res.Add(ee);
                 }
 
-                return Res.ToList<e_exam_master>();
+                return Res.ToList();
             }
         }
 
         [System.ServiceModel.OperationContract]
         public int Attn_DeviceLogs_Insert(Attn_DeviceLogs InsertRecord)
         {
-            if (InsertRecord.DeviceId == 2 | InsertRecord.DeviceId == 3) // Camaras not required
+            if (InsertRecord.DeviceId == 2 | InsertRecord.DeviceId == 3) // Cameras not required
                 return 1;
             else if (InsertRecord.DeviceLogId == 2 | InsertRecord.DeviceLogId == 3)
                 return 1;
@@ -102,7 +102,7 @@ namespace FenviTo
         [System.ServiceModel.OperationContract]
         public int Attn_DeviceLogs_Insert_New(Attn_DeviceLogs InsertRecord)
         {
-            if (InsertRecord.DeviceId == 2 | InsertRecord.DeviceId == 3) // Camaras not required
+            if (InsertRecord.DeviceId == 2 | InsertRecord.DeviceId == 3) // Cameras not required
                 return 1;
             else if (InsertRecord.DeviceLogId == 2 | InsertRecord.DeviceLogId == 3)
                 return 1;
@@ -158,21 +158,19 @@ namespace FenviTo
                 {
                     if (InsertRecord.Remarks.Trim() != "")
                     {
-                        string qsrv4468dRem = InsertRecord.Remarks;
-                        qsrv4468dRem = Strings.StrReverse(qsrv4468dRem);
-                        qsrv4468dRem = EncryptClass.Enc_Dec_String(qsrv4468dRem, false);
-                        string[] qsrv4468dRemRes = qsrv4468dRem.Split('~');
-                        InsertRecord.UserId = Convert.ToInt32(qsrv4468dRemRes[0]);
-                        InsertRecord.DeviceId = Convert.ToInt32(qsrv4468dRemRes[2]);
-                        string datTim = qsrv4468dRemRes[1];
-                        string[] datTimSpl = datTim.Split('/');
-                        if (qsrv4468dRemRes[1].Contains("-"))
+                        string remarks = InsertRecord.Remarks;
+                        remarks = Strings.StrReverse(remarks);
+                        remarks = EncryptClass.Enc_Dec_String(remarks, false);
+                        string[] remarkFields = remarks.Split('~');
+                        InsertRecord.UserId = Convert.ToInt32(remarkFields[0]);
+                        InsertRecord.DeviceId = Convert.ToInt32(remarkFields[2]);
+                        string logTime = remarkFields[1];
+                        string[] logTimeParts = logTime.Split('/');
+                        if (logTime.Contains("-"))
                         {
-                            string datTims = qsrv4468dRemRes[1];
-                            datTimSpl = datTims.Split('-');
+                            logTimeParts = logTime.Split('-');
                         }
-                        DateTime dtRes = (new DateTime(Convert.ToInt32(datTimSpl[4]), Convert.ToInt32(datTimSpl[5]), Convert.ToInt32(datTimSpl[3]), Convert.ToInt32(datTimSpl[1]), Convert.ToInt32(datTimSpl[2]), Convert.ToInt32(datTimSpl[0])));
-                        InsertRecord.LogDate = dtRes;
+                        InsertRecord.LogDate = new DateTime(Convert.ToInt32(logTimeParts[4]), Convert.ToInt32(logTimeParts[5]), Convert.ToInt32(logTimeParts[3]), Convert.ToInt32(logTimeParts[1]), Convert.ToInt32(logTimeParts[2]), Convert.ToInt32(logTimeParts[0]));
                     }
                 }
 
@@ -213,15 +211,15 @@ namespace FenviTo
                 cmd.Parameters.AddWithValue("@Pwd", (object)UserRecord.pwd ?? string.Empty);
                 cmd.Parameters.AddWithValue("@OrgId", UserRecord.OrgId);
                 object Res = cmd.ExecuteScalar();
-                int Reg_No = 0;
+                int empId = 0;
                 if (Res is System.DBNull)
-                    Reg_No = 0;
+                    empId = 0;
                 else if (Res == null)
-                    Reg_No = 0;
+                    empId = 0;
                 else
-                    Reg_No = Convert.ToInt32(Res);
+                    empId = Convert.ToInt32(Res);
 
-                return Reg_No;
+                return empId;
             }
         }
 
@@ -263,8 +261,7 @@ namespace FenviTo
 
                     if (Convert.ToInt32(Res1) != 0)
                     {
-                        Users us = getUser_for_Local(Convert.ToInt32(Res1));
-                        User = us;
+                        User = getUser_for_Local(Convert.ToInt32(Res1));
                     }
                     else
                         User = null;
@@ -298,12 +295,12 @@ namespace FenviTo
                                 pwd = row.Field<string>("Pwd"),
                                 Role_ID = row.Field<int>("RoleId"),
                                 status = row.Field<string>("Status"),
-                                RoleTitle = (row.IsNull("RoleTitle") == true) ? "Admin" : row.Field<string>("RoleTitle"),
+                                RoleTitle = row.IsNull("RoleTitle") ? "Admin" : row.Field<string>("RoleTitle"),
                                 EmployeeName = row.Field<string>("Employee")
                             });
 
                 aConnection.Close();
-                return rObj.ToList<Users>()[0];
+                return rObj.ToList()[0];
             }
         }
 
@@ -338,7 +335,7 @@ namespace FenviTo
                             });
 
                 aConnection.Close();
-                List<UserPrivileges> lst = rObj.ToList<UserPrivileges>();
+                List<UserPrivileges> lst = rObj.ToList();
 
                 foreach (UserPrivileges crRec in lst)
                 {
@@ -436,11 +433,10 @@ namespace FenviTo
         [System.ServiceModel.OperationContract]
         public Int16 getOrganizationId(String SubDomain)
         {
-            SqlConnection aConnection = new SqlConnection();
             SqlCommand cmd = new SqlCommand("Select OrgId from orgnization_master Where SubDomain like '%' + @SubDomain + '%'");
             cmd.Parameters.AddWithValue("@SubDomain", (object)SubDomain ?? string.Empty);
             object Res;
-            using (aConnection = Database.ConnectionClass.GetSchoolConnection())
+            using (SqlConnection aConnection = Database.ConnectionClass.GetSchoolConnection())
             {
                 aConnection.Open();
                 cmd.Connection = aConnection;

@@ -26,7 +26,7 @@ namespace FenviTo.Database
         /// Generates a question paper document for an exam
         /// </summary>
         /// <returns>String with HTML markup for viewing and downloading the document</returns>
-        public static string Generate_Progress_Report(orgnization_master OrgRecord, e_exam_master ExamRecord, List<e_exam_paper_sections> SectionsList, List<e_paper_templates> TemplatesList, List<e_Questions> QuestionsList, string PSize, string UserName, bool IsOrg, bool SingleLine, bool IsPDF, int PaperNo, int SetNo, string IsAnswers)
+        public static string Generate_Question_Paper(orgnization_master OrgRecord, e_exam_master ExamRecord, List<e_exam_paper_sections> SectionsList, List<e_paper_templates> TemplatesList, List<e_Questions> QuestionsList, string PSize, string UserName, bool IsOrg, bool SingleLine, bool IsPDF, int PaperNo, int SetNo, string IsAnswers)
         {
             Document doc = new Document();
 
@@ -349,11 +349,9 @@ namespace FenviTo.Database
             // Replace swaps the only ".doc" in the name, at its end, because the prefix and
             // timestamp contain no ".doc".
             doc.SaveToFile(System.IO.Path.Combine(HttpRuntime.AppDomainAppPath, "ReportDocs") + "\\" + sFilename.Replace(".doc", ".html"), FileFormat.Html);
-            var sHTMLURL = "";
-
             // The embedded viewer loads the HTML copy through ServiceIP over http, not from a
             // local path.
-            sHTMLURL = "<object type='text/html' data='http://" + ServiceIP + "/ReportDocs/" + sFilename.Replace(".doc", ".html") + "' width='800px' height='600px' style='border:0px'>";
+            var sHTMLURL = "<object type='text/html' data='http://" + ServiceIP + "/ReportDocs/" + sFilename.Replace(".doc", ".html") + "' width='800px' height='600px' style='border:0px'>";
 
             // The result holds two parts split by '|': the embed markup first, then the download
             // link to the .doc.
