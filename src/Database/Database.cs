@@ -107,7 +107,6 @@ namespace FenviTo.Database
             (row.Cells[3]).Paragraphs[0].ApplyStyle(BuiltinStyle.Normal);
             cnt++;
 
-            var sFont = new Font("Arial", 9F, System.Drawing.FontStyle.Bold);
             var qFont = new Font("Arial", 9F);
              
             // These column widths are replaced by the per-cell widths set near the end.
